@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Data.Common;
 
-using Identifiers.Data;
+using C1.Data;
 
 namespace C1.Data.Design
 {

@@ -1,7 +1,7 @@
 using System.ComponentModel.Design;
 using System.Windows.Forms;
 using System.Xml;
-using Identifiers.Data;
+using C1.Data;
 
 namespace C1.Data.Design
 {

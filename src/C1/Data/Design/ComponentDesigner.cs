@@ -11,7 +11,6 @@ using System.Reflection;
 
 using C1.Data;
 using C1.Data.Express;
-using Identifiers.Data;
 
 using SchemaObjects = C1.Data.SchemaObjects;
 

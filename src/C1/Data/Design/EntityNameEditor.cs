@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Data;
 
-using Identifiers.Data;
+using C1.Data;
 
 namespace C1.Data.Design
 {

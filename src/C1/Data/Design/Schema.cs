@@ -8,7 +8,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using C1.Data;
-using Identifiers.Data;
 using SchemaObjects = C1.Data.SchemaObjects;
 
 namespace C1.Data.Design {
@@ -20,7 +19,7 @@ namespace C1.Data.Design {
 		#endregion
 
 		#region componentdesigner interface
-		internal SchemaComponentDesigner() {}			
+		public SchemaComponentDesigner() {}			
 		#endregion
 
 		#region verbs
@@ -149,7 +148,7 @@ namespace C1.Data.Design {
 		#endregion
 
 		#region componentdesigner interface
-		internal SchemaDefDesigner() {}	
+		public SchemaDefDesigner() {}	
 		#endregion
 
 		#region verbs

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 using System.CodeDom;
 
-using Identifiers.Data;
+using C1.Data;
 
 namespace C1.Data.Design
 {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Drawing.Design;
 
-using Identifiers.Data;
+using C1.Data;
 using C1.Data.SchemaObjects;
 
 namespace C1.Data.Design

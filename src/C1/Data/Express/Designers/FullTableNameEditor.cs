@@ -7,7 +7,7 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-using Identifiers.Data;
+using C1.Data;
 using C1.Data.Design;
 using C1.Data.Express;
 

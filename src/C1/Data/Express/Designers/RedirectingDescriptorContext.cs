@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-namespace Identifiers.Data.Express.Designers
+namespace C1.Data.Express.Designers
 {
 	///////////////////////////////////////////////////////////////////////
 	internal class RedirectingDescriptorContext : ITypeDescriptorContext

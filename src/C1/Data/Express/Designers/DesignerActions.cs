@@ -1,9 +1,9 @@
 using System;
 using System.ComponentModel.Design;
 using System.Windows.Forms;
-using Identifiers.Data.Design;
+using C1.Data.Design;
 
-namespace Identifiers.Data.Express.Designers
+namespace C1.Data.Express.Designers
 {
 	/// <summary>
 	/// Shared design-time actions for express tables and connections
@@ -17,13 +17,13 @@ namespace Identifiers.Data.Express.Designers
 			// are rebound.
 			for (int i = 0; i < importer.InternalDataSet.Tables.Count; i++)
 			{
-				Identifiers.Data.Express.InternalImpl.C1ExpressServices.RefreshSimpleTable(C1ExpressDesignTimeHelper.Schema (table),importer,importer.InternalDataSet.Tables[i].TableName);
+				C1.Data.Express.InternalImpl.C1ExpressServices.RefreshSimpleTable(C1ExpressDesignTimeHelper.Schema (table),importer,importer.InternalDataSet.Tables[i].TableName);
 			}
 				
 			if (C1ExpressDesignTimeHelper.IsSqlBased(table))
 			{
 				//bind fields
-				Identifiers.Data.Express.InternalImpl.C1ExpressServices.RefreshSqlTable(table,null,true);
+				C1.Data.Express.InternalImpl.C1ExpressServices.RefreshSqlTable(table,null,true);
 			}
 		}
 
@@ -32,13 +32,13 @@ namespace Identifiers.Data.Express.Designers
 		{
 			for (int i = 0; i < importer.InternalDataSet.Tables.Count; i++)
 			{
-				Identifiers.Data.Express.InternalImpl.C1ExpressServices.RefreshSimpleTable(C1ExpressDesignTimeHelper.Schema (connection),importer,importer.InternalDataSet.Tables[i].TableName);
+				C1.Data.Express.InternalImpl.C1ExpressServices.RefreshSimpleTable(C1ExpressDesignTimeHelper.Schema (connection),importer,importer.InternalDataSet.Tables[i].TableName);
 			}
 				
 			for (int i = 0; i < connection.ExpressTables.Count; i++)
 			{
 				if (C1ExpressDesignTimeHelper.IsSqlBased(connection.ExpressTables[i])) //bind sql tables
-					Identifiers.Data.Express.InternalImpl.C1ExpressServices.RefreshSqlTable(connection.ExpressTables[i],null,true);
+					C1.Data.Express.InternalImpl.C1ExpressServices.RefreshSqlTable(connection.ExpressTables[i],null,true);
 			}
 		}
 
@@ -49,7 +49,7 @@ namespace Identifiers.Data.Express.Designers
 			// name; a view field with no match is removed, so n advances only when the field is
 			// kept.
 			int n=0;
-			Identifiers.Data.SchemaObjects.CompositeTable compTable = C1ExpressDesignTimeHelper.Schema (table).Tables[table.SchemaTableName] as Identifiers.Data.SchemaObjects.CompositeTable;
+			C1.Data.SchemaObjects.CompositeTable compTable = C1ExpressDesignTimeHelper.Schema (table).Tables[table.SchemaTableName] as C1.Data.SchemaObjects.CompositeTable;
 			while (n<table.TableView.Fields.Count)
 			{
 				if (table.TableView.Fields[n].TableField==null)
@@ -58,17 +58,17 @@ namespace Identifiers.Data.Express.Designers
 					n++;
 					continue;
 				}
-				Identifiers.Data.SchemaObjects.CompositeTableField field = table.TableView.Fields[n].TableField as Identifiers.Data.SchemaObjects.CompositeTableField;
+				C1.Data.SchemaObjects.CompositeTableField field = table.TableView.Fields[n].TableField as C1.Data.SchemaObjects.CompositeTableField;
 				// Cleared first so a failed lookup leaves null and triggers removal below.
 				table.TableView.Fields[n].TableField = null;
 				string fieldName = field.TableViewField.Name;
 				string viewName = field.TableViewField.TableView.Name ;
 				for(int j=0;j<compTable.Fields.Count;j++)
 				{
-					if (((Identifiers.Data.SchemaObjects.CompositeTableField)compTable.Fields[j]).TableViewField.Name==fieldName&&
-						((Identifiers.Data.SchemaObjects.CompositeTableField)compTable.Fields[j]).TableViewField.TableView.Name==viewName)
+					if (((C1.Data.SchemaObjects.CompositeTableField)compTable.Fields[j]).TableViewField.Name==fieldName&&
+						((C1.Data.SchemaObjects.CompositeTableField)compTable.Fields[j]).TableViewField.TableView.Name==viewName)
 					{
-						table.TableView.Fields[n].TableField = (Identifiers.Data.SchemaObjects.CompositeTableField)compTable.Fields[j];
+						table.TableView.Fields[n].TableField = (C1.Data.SchemaObjects.CompositeTableField)compTable.Fields[j];
 						break;
 					}
 				}
@@ -115,12 +115,12 @@ namespace Identifiers.Data.Express.Designers
 				table.Site.GetService(typeof(IComponentChangeService)) as IComponentChangeService ;
 			string savedSchema=C1ExpressDesignTimeHelper.SaveExpressSchemaToString(C1ExpressDesignTimeHelper.Schema(table));
 
-			Identifiers.Data.SchemaObjects.CompositeTable compTable= null;
+			C1.Data.SchemaObjects.CompositeTable compTable= null;
 			// An existing composite table is edited in place; otherwise a new one is built and
 			// attached only on OK.
 			if (C1ExpressDesignTimeHelper.IsComposite(table))
 			{
-				compTable = (Identifiers.Data.SchemaObjects.CompositeTable)C1ExpressDesignTimeHelper.Schema(table).Tables[table.SchemaTableName];
+				compTable = (C1.Data.SchemaObjects.CompositeTable)C1ExpressDesignTimeHelper.Schema(table).Tables[table.SchemaTableName];
 			}
 			SchemaImporter importer = new SchemaImporter(C1ExpressDesignTimeHelper.Schema(table),table.ConnectionType);
 			importer.Open(C1ExpressDesignTimeHelper.InternalConnectionString (table));
@@ -135,10 +135,10 @@ namespace Identifiers.Data.Express.Designers
 			if (compTable==null)
 			{
 				isNewTable=true;
-				compTable = new Identifiers.Data.SchemaObjects.CompositeTable(C1ExpressDesignTimeHelper.Schema(table));
+				compTable = new C1.Data.SchemaObjects.CompositeTable(C1ExpressDesignTimeHelper.Schema(table));
 				// Gives a name not already in the schema's tables, derived from the composite
 				// marker.
-				compTable.Name = Identifiers.Data.SchemaObjects.Schema.GetUniqueName(C1ExpressDesignTimeHelper.Schema(table).Tables,DesignerStrings.CompositeTableMarker+"_",DesignerStrings.CompositeTableMarker );
+				compTable.Name = C1.Data.SchemaObjects.Schema.GetUniqueName(C1ExpressDesignTimeHelper.Schema(table).Tables,DesignerStrings.CompositeTableMarker+"_",DesignerStrings.CompositeTableMarker );
 			}
 			form.Table = compTable;
 			DialogResult result = form.ShowDialog();
@@ -157,7 +157,7 @@ namespace Identifiers.Data.Express.Designers
 				C1ExpressDesignTimeHelper.AttachToSchema(table.ExpressConnection ,C1ExpressDesignTimeHelper.LoadSchemaFromString (table.ExpressConnection,savedSchema));
 			}
 			// Runs after both OK and cancel to drop schema elements no table uses.
-			Identifiers.Data.Express.InternalImpl.C1ExpressServices.RemoveUnusedSchemaElements(table.ExpressConnection);
+			C1.Data.Express.InternalImpl.C1ExpressServices.RemoveUnusedSchemaElements(table.ExpressConnection);
 		}
 
 		///////////////////////////////////////////////////////////////////////
@@ -176,7 +176,7 @@ namespace Identifiers.Data.Express.Designers
 			else
 				changeService.OnComponentChanged(connection,null,null,null);
 			// Runs whether or not the dialog was cancelled.
-			Identifiers.Data.Express.InternalImpl.C1ExpressServices.RemoveUnusedSchemaElements(connection);
+			C1.Data.Express.InternalImpl.C1ExpressServices.RemoveUnusedSchemaElements(connection);
 		}
 
 		///////////////////////////////////////////////////////////////////////
@@ -186,7 +186,7 @@ namespace Identifiers.Data.Express.Designers
 			if (MessageBox.Show (DesignerStrings.DeleteExistingFieldsPrompt,DesignerStrings.DataExpressProductName,MessageBoxButtons.YesNo,MessageBoxIcon.Warning) ==DialogResult.No)
 				return;
 
-			Identifiers.Data.SchemaObjects.Table schemaTable = table.TableView.Table ;
+			C1.Data.SchemaObjects.Table schemaTable = table.TableView.Table ;
 			if (schemaTable == null)
 			{
 				MessageBox.Show(DesignerStrings.InvalidTableNameTitle,DesignerStrings.DataExpressProductName,
@@ -206,8 +206,8 @@ namespace Identifiers.Data.Express.Designers
 			//for sql based tables, refresh the sql table to retrieve fields
 			if (C1ExpressDesignTimeHelper.IsSqlBased (table))
 			{
-				Identifiers.Data.Express.InternalImpl.C1ExpressServices.RefreshSqlTable(table,null,true);
-				Identifiers.Data.Express.InternalImpl.C1ExpressServices.RetrieveFields(table);
+				C1.Data.Express.InternalImpl.C1ExpressServices.RefreshSqlTable(table,null,true);
+				C1.Data.Express.InternalImpl.C1ExpressServices.RetrieveFields(table);
 				C1ExpressDesignTimeHelper.RefreshExpressFields(table);
 			}
 			else
@@ -217,28 +217,28 @@ namespace Identifiers.Data.Express.Designers
 				importer.Open(C1ExpressDesignTimeHelper.InternalConnectionString (table));
 				if (C1ExpressDesignTimeHelper.IsComposite (table))
 				{
-					Identifiers.Data.SchemaObjects.CompositeTable compTable = 
-						(Identifiers.Data.SchemaObjects.CompositeTable)table.TableView.Table ;
+					C1.Data.SchemaObjects.CompositeTable compTable = 
+						(C1.Data.SchemaObjects.CompositeTable)table.TableView.Table ;
 					// Composite fields are rebuilt from each view's refreshed source table; views
 					// whose table cannot be refreshed are skipped.
 					compTable.Fields.Clear();
 					for (int i1 = 0; i1 < compTable.CompositeTableDef.TableViews.Count; i1++)
 					{
-						Identifiers.Data.SchemaObjects.TableView view = compTable.CompositeTableDef.TableViews[i1];
-						Identifiers.Data.SchemaObjects.DbTable dbTable=Identifiers.Data.Express.InternalImpl.C1ExpressServices.RefreshSimpleTable(compTable.Schema,importer,compTable.CompositeTableDef.TableViews[i1].Name);
+						C1.Data.SchemaObjects.TableView view = compTable.CompositeTableDef.TableViews[i1];
+						C1.Data.SchemaObjects.DbTable dbTable=C1.Data.Express.InternalImpl.C1ExpressServices.RefreshSimpleTable(compTable.Schema,importer,compTable.CompositeTableDef.TableViews[i1].Name);
 						if (dbTable==null)
 							continue;
 						int j=0;
 						for (j = 0; j < view.Fields.Count; j++)
 						{
 							// Hidden related fields get no composite field.
-							if (Identifiers.Data.SchemaObjects.C1DataSchemaManager.IsHiddenRelatedField (view.Fields[j]))
+							if (C1.Data.SchemaObjects.C1DataSchemaManager.IsHiddenRelatedField (view.Fields[j]))
 								continue;
 							bool fExisted=false;
 							// Linear search keeps one composite field per view field.
 							for (int k = 0; k < compTable.Fields.Count; k++)
 							{
-								Identifiers.Data.SchemaObjects.CompositeTableField existingField= (Identifiers.Data.SchemaObjects.CompositeTableField)compTable.Fields[k] ;
+								C1.Data.SchemaObjects.CompositeTableField existingField= (C1.Data.SchemaObjects.CompositeTableField)compTable.Fields[k] ;
 								if (existingField.TableViewField==view.Fields[j])
 								{
 									fExisted = true;
@@ -249,10 +249,10 @@ namespace Identifiers.Data.Express.Designers
 							{
 								// The constructor is given the composite table; the new field is
 								// not added to a collection here.
-								Identifiers.Data.SchemaObjects.CompositeTableField newField = new Identifiers.Data.SchemaObjects.CompositeTableField(compTable);
+								C1.Data.SchemaObjects.CompositeTableField newField = new C1.Data.SchemaObjects.CompositeTableField(compTable);
 								// Unique within the composite's fields, derived from the view
 								// field name, so equal names from two views do not collide.
-								newField.Name  = Identifiers.Data.SchemaObjects.Schema.GetUniqueName(compTable.Fields,view.Fields[j].Name +"_",view.Fields[j].Name );
+								newField.Name  = C1.Data.SchemaObjects.Schema.GetUniqueName(compTable.Fields,view.Fields[j].Name +"_",view.Fields[j].Name );
 								newField.TableViewField   = view.Fields[j];
 							}
 						}
@@ -260,10 +260,10 @@ namespace Identifiers.Data.Express.Designers
 				}//composite table
 				else
 				{
-					schemaTable = Identifiers.Data.Express.InternalImpl.C1ExpressServices.RefreshSimpleTable(C1ExpressDesignTimeHelper.Schema (table),importer,table.SchemaTableName);
+					schemaTable = C1.Data.Express.InternalImpl.C1ExpressServices.RefreshSimpleTable(C1ExpressDesignTimeHelper.Schema (table),importer,table.SchemaTableName);
 				}//simple table
 			}
-			Identifiers.Data.Express.InternalImpl.C1ExpressServices.RetrieveFields(table);
+			C1.Data.Express.InternalImpl.C1ExpressServices.RetrieveFields(table);
 			C1ExpressDesignTimeHelper.RefreshExpressFields(table);
 		}
 	}

@@ -1,4 +1,4 @@
-namespace Identifiers.Data
+namespace C1.Data
 {
 	internal delegate void NameConflictHandler(object sender, AttemptEventArgs e);
 

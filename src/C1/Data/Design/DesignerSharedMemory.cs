@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Security.Permissions;
 using Microsoft.Win32.SafeHandles;
 
-namespace Identifiers.Data.Design
+namespace C1.Data.Design
 {
 	/// <summary>
 	/// Keeps named shared memory blocks for the process that owns the designer session, so a second

@@ -3,11 +3,11 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Globalization;
-using Identifiers.Data.Express;
-using Identifiers.Data.Design;
-using Identifiers.Data.SchemaObjects;
+using C1.Data.Express;
+using C1.Data.Design;
+using C1.Data.SchemaObjects;
 
-namespace Identifiers.Data.Express.Designers
+namespace C1.Data.Express.Designers
 {
 	public partial class RelationDesignerForm : System.Windows.Forms.Form
 	{
@@ -299,7 +299,7 @@ namespace Identifiers.Data.Express.Designers
 					return null;
 
 				for (int i = 0; i < parentSchemaTable.Fields.Count; i++)
-					addJoinForm.ParentFieldName.Items.Add(parentSchemaTable.Fields[i].Name);
+					addJoinForm.comboBoxParent.Items.Add(parentSchemaTable.Fields[i].Name);
 			}
 			else
 				return null;
@@ -323,7 +323,7 @@ namespace Identifiers.Data.Express.Designers
 					return null;
 
 				for (int i = 0; i < childSchemaTable.Fields.Count; i++)
-					addJoinForm.ChildFieldName.Items.Add(childSchemaTable.Fields[i].Name);
+					addJoinForm.comboBoxChild.Items.Add(childSchemaTable.Fields[i].Name);
 			}
 			else
 				return null;
@@ -331,8 +331,8 @@ namespace Identifiers.Data.Express.Designers
 			// For an existing join, a field no longer in the schema leaves that side unselected.
 			if (joinIndex > -1)
 			{
-				addJoinForm.ParentFieldName.SelectedIndex = addJoinForm.ParentFieldName.Items.IndexOf(m_relation.Joins[joinIndex].ParentFieldName);
-				addJoinForm.ChildFieldName.SelectedIndex = addJoinForm.ChildFieldName.Items.IndexOf(m_relation.Joins[joinIndex].ChildFieldName);
+				addJoinForm.comboBoxParent.SelectedIndex = addJoinForm.comboBoxParent.Items.IndexOf(m_relation.Joins[joinIndex].ParentFieldName);
+				addJoinForm.comboBoxChild.SelectedIndex = addJoinForm.comboBoxChild.Items.IndexOf(m_relation.Joins[joinIndex].ChildFieldName);
 			}
 
 			return addJoinForm;
@@ -505,7 +505,7 @@ namespace Identifiers.Data.Express.Designers
 			AddJoinForm addJoinForm = RunJoinEditor(-1);
 			if (addJoinForm != null && addJoinForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{
-				m_relation.Joins.Add(addJoinForm.ParentFieldName.SelectedItem.ToString(), addJoinForm.ChildFieldName.SelectedItem.ToString());
+				m_relation.Joins.Add(addJoinForm.comboBoxParent.SelectedItem.ToString(), addJoinForm.comboBoxChild.SelectedItem.ToString());
 				UpdateDisplay();
 			}
 		}
@@ -575,8 +575,8 @@ namespace Identifiers.Data.Express.Designers
 			AddJoinForm addJoinForm = RunJoinEditor(this.listBox1.SelectedIndex);
 			if (addJoinForm != null && addJoinForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{
-				m_relation.Joins[this.listBox1.SelectedIndex].ParentFieldName = addJoinForm.ParentFieldName.SelectedItem.ToString();
-				m_relation.Joins[this.listBox1.SelectedIndex].ChildFieldName = addJoinForm.ChildFieldName.SelectedItem.ToString();
+				m_relation.Joins[this.listBox1.SelectedIndex].ParentFieldName = addJoinForm.comboBoxParent.SelectedItem.ToString();
+				m_relation.Joins[this.listBox1.SelectedIndex].ChildFieldName = addJoinForm.comboBoxChild.SelectedItem.ToString();
 				UpdateDisplay();
 				this.listBox1.SelectedIndex = joinIndex;
 			}

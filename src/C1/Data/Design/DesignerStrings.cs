@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.ComponentModel.Design;
 using C1.Util.Localization;
 
-namespace Identifiers.Data.Design
+namespace C1.Data.Design
 {
 	/// <summary>
 	/// Holds the captions, menu texts, prompts and error messages of the schema designer and its

@@ -2,7 +2,7 @@ using System;
 using C1.Data;
 using C1.Data.SchemaObjects;
 
-namespace Identifiers.Data
+namespace C1.Data
 {
 	/// <summary>
 	/// Event data for one attempt of a named operation. Handlers set Retry to false to stop further

@@ -8,9 +8,9 @@ using System.Reflection;
 using System.ComponentModel.Design;
 using System.Threading;
 using System.Globalization;
-using Identifiers.Data.Design;
+using C1.Data.Design;
 
-namespace Identifiers.Data.Express.Designers
+namespace C1.Data.Express.Designers
 {
 	/// <summary>
 	/// A simple connectionstring editor
@@ -85,11 +85,11 @@ namespace Identifiers.Data.Express.Designers
 			this.m_Connection = connection;
 			this.m_IUIService = (IUIService)provider.GetService(typeof(IUIService));
 
-			if (this.m_Connection.ConnectionType == Identifiers.Data.SchemaObjects.ConnectionTypeEnum.XML)
+			if (this.m_Connection.ConnectionType == C1.Data.SchemaObjects.ConnectionTypeEnum.XML)
 			{
 				// For XML connections the list shows the registered named connections; the current
 				// value is shown by name when its string matches one.
-				Hashtable ht = Identifiers.Data.BdpServices.GetConnections("");
+				Hashtable ht = C1.Data.BdpServices.GetConnections("");
 				IDictionaryEnumerator enu = ht.GetEnumerator();
 				base.FillListControl();
 	
@@ -98,7 +98,7 @@ namespace Identifiers.Data.Express.Designers
 				while (enu.MoveNext())
 				{
 					object oVal = enu.Value;
-					string ConnStr = Identifiers.Data.BdpServices.GetConnStrProperty(oVal, "ConnectionString");
+					string ConnStr = C1.Data.BdpServices.GetConnStrProperty(oVal, "ConnectionString");
 					string ConnName = (string)enu.Key;
 					if ((string)value == ConnStr)
 					{
@@ -153,7 +153,7 @@ namespace Identifiers.Data.Express.Designers
 		internal protected override void OnSelectItem(object selection,ref object value)
 		{
 			//New connection string
-			if (m_Connection .ConnectionType == Identifiers.Data.SchemaObjects.ConnectionTypeEnum.XML)
+			if (m_Connection .ConnectionType == C1.Data.SchemaObjects.ConnectionTypeEnum.XML)
 			{
 				if (selection==null)
 				{
@@ -193,24 +193,24 @@ namespace Identifiers.Data.Express.Designers
 					Interop.Msdasc.IConnection conn =
 						(Interop.Msdasc.IConnection)newConn;
 					string oldConnString = (string)m_vsOldValue ;
-					Identifiers.Data.SchemaObjects.ConnectionTypeEnum ConnType  = this.m_Connection .ConnectionType ;
+					C1.Data.SchemaObjects.ConnectionTypeEnum ConnType  = this.m_Connection .ConnectionType ;
 					// An existing string is prepared for the dialog; otherwise a default provider
 					// string is chosen from the connection type.
 					if (oldConnString.Length!=0)
 					{
-						conn.ConnectionString = Identifiers.Data.SchemaObjects.Connection.InitConnectionStringBeforeEditing(oldConnString,this.m_Connection.ConnectionType);
+						conn.ConnectionString = C1.Data.SchemaObjects.Connection.InitConnectionStringBeforeEditing(oldConnString,this.m_Connection.ConnectionType);
 					}
-					else if (ConnType==Identifiers.Data.SchemaObjects.ConnectionTypeEnum.OLE_DB_Oracle||ConnType==Identifiers.Data.SchemaObjects.ConnectionTypeEnum.ODBC_Oracle)		
+					else if (ConnType==C1.Data.SchemaObjects.ConnectionTypeEnum.OLE_DB_Oracle||ConnType==C1.Data.SchemaObjects.ConnectionTypeEnum.ODBC_Oracle)		
 					{
-						conn.ConnectionString = Identifiers.Data.CommonConst.strOracleProvider;
+						conn.ConnectionString = C1.Data.CommonConst.strOracleProvider;
 					}
-					else if (ConnType==Identifiers.Data.SchemaObjects.ConnectionTypeEnum.ODBC_MSSQL)
+					else if (ConnType==C1.Data.SchemaObjects.ConnectionTypeEnum.ODBC_MSSQL)
 					{
-						conn.ConnectionString = Identifiers.Data.CommonConst.strSqlServerProvider;
+						conn.ConnectionString = C1.Data.CommonConst.strSqlServerProvider;
 					}
 					else
 					{
-						conn.ConnectionString = Identifiers.Data.CommonConst.strJetProvider;
+						conn.ConnectionString = C1.Data.CommonConst.strJetProvider;
 					}
 					try
 					{
@@ -232,7 +232,7 @@ namespace Identifiers.Data.Express.Designers
 					if (conn.ConnectionString!=null)
 					{
 						//filter the resulting connectionstring 
-						value = Identifiers.Data.SchemaObjects.Connection.FilterConnectionString(conn.ConnectionString,this.m_Connection.ConnectionType);
+						value = C1.Data.SchemaObjects.Connection.FilterConnectionString(conn.ConnectionString,this.m_Connection.ConnectionType);
 					}
 				}
 				finally

@@ -6,7 +6,7 @@ using System.Windows.Forms.Design;
 using System.ComponentModel.Design;
 using System.Collections;
 
-namespace Identifiers.Data.Express.Designers
+namespace C1.Data.Express.Designers
 {
 	/// <summary>
 	/// Simple connectiontype editor
@@ -33,14 +33,14 @@ namespace Identifiers.Data.Express.Designers
 
 			// GetNames and GetValues return entries in the same order, so index i pairs a name
 			// with its value.
-			string []str = Enum.GetNames(typeof(Identifiers.Data.SchemaObjects.ConnectionTypeEnum));
+			string []str = Enum.GetNames(typeof(C1.Data.SchemaObjects.ConnectionTypeEnum));
 
-			IList lst = Enum.GetValues(typeof(Identifiers.Data.SchemaObjects.ConnectionTypeEnum));
+			IList lst = Enum.GetValues(typeof(C1.Data.SchemaObjects.ConnectionTypeEnum));
 
 			for (int i = 0; i < str.Length; i++)
 			{
 				// None is left out of the list.
-				if ((Identifiers.Data.SchemaObjects.ConnectionTypeEnum)lst[i]!= Identifiers.Data.SchemaObjects.ConnectionTypeEnum.None)
+				if ((C1.Data.SchemaObjects.ConnectionTypeEnum)lst[i]!= C1.Data.SchemaObjects.ConnectionTypeEnum.None)
 				{
 					AddListViewItem(lst[i],str[i]);
 				}

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using C1.Util.Localization;
 
-namespace Identifiers.Data.Express.Designers {
+namespace C1.Data.Express.Designers {
 	/// <summary>
 	/// Hidden from the toolbox; it is only hosted as a drop-down inside a property editor.
 	/// </summary>

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 
-namespace Identifiers.Data.Express.Designers
+namespace C1.Data.Express.Designers
 {
 	///<summary>
 	///TreeView item wrapper
@@ -49,13 +49,13 @@ namespace Identifiers.Data.Express.Designers
 	}
 
 	///<summary>
-	///Identifiers.Data.Express.C1ExpressField field collection editor
+	///C1.Data.Express.C1ExpressField field collection editor
 	///</summary>
 	public class C1ExpressFieldCollectionEditor : CollectionEditor 
 	{
 		/// <summary>
 		/// Initializes a new instance of 
-		/// the Identifiers.Data.Express.Designers.C1ExpressFieldCollectionEditor
+		/// the C1.Data.Express.Designers.C1ExpressFieldCollectionEditor
 		/// class using the specified collection type.
 		/// </summary>
 		///<param name="type">collection type</param>

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.ComponentModel.Design;
 
-namespace Identifiers.Data.Express.Designers
+namespace C1.Data.Express.Designers
 {
 	/// <summary>
 	/// Base field type editor which only edits fields not bound to a database table
@@ -15,7 +15,7 @@ namespace Identifiers.Data.Express.Designers
 		/// <summary>
 		/// Supplies the type names shown in the list, in order.
 		/// </summary>
-		protected abstract Identifiers.Data.SchemaObjects.FieldTypes Types {get;}
+		protected abstract C1.Data.SchemaObjects.FieldTypes Types {get;}
 
 		/// <summary>
 		/// Fill ListControl with item
@@ -36,7 +36,7 @@ namespace Identifiers.Data.Express.Designers
 
 			// Fields bound to a database table keep their type from the database, so only unbound
 			// fields are editable.
-			if (((Identifiers.Data.Express.C1ExpressField)context.Instance).DbTableName.Length!=0)
+			if (((C1.Data.Express.C1ExpressField)context.Instance).DbTableName.Length!=0)
 				return value;
 
 			FillListControl();
@@ -52,6 +52,6 @@ namespace Identifiers.Data.Express.Designers
 		/// <summary>
 		/// The list offers the .NET field types.
 		/// </summary>
-		protected override Identifiers.Data.SchemaObjects.FieldTypes Types {get{return Identifiers.Data.SchemaObjects.FieldTypes.DotNetFieldTypes;}}
+		protected override C1.Data.SchemaObjects.FieldTypes Types {get{return C1.Data.SchemaObjects.FieldTypes.DotNetFieldTypes;}}
 	}
 }
