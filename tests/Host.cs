@@ -72,6 +72,18 @@ namespace C1.Data.Design.Tests
 			return f => f.DialogResult = result;
 		}
 
+		// Runs the action from the form's message loop, so that dialogs it opens are answered too.
+		internal static Action<Form> Later(Action<Form> action)
+		{
+			return f => f.BeginInvoke((MethodInvoker)delegate { action(f); });
+		}
+
+		// The text of a message box.
+		internal static string Message(Form box)
+		{
+			return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+		}
+
 		// Edits a property through its [Editor] as the property grid does; a drop-down shows its items in
 		// Items and the item with the text pick is clicked.
 		internal static object Edit(object instance, string property, object value, string pick = null)
