@@ -17,4 +17,4 @@ su postgres -c "dropdb --if-exists c1test && createdb -O c1 c1test"
 PGPASSWORD=c1 psql -q -h 127.0.0.1 -U c1 c1test -f tests/db.sql
 mono bin/C1.Data.Designer.exe register
 export MONO_IOMAP=all
-xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe bin/C1.Data.Design.Tests.dll -parallel none -noshadow
+timeout 1200 xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe bin/C1.Data.Design.Tests.dll -parallel none -noshadow
