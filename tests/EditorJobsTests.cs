@@ -52,7 +52,6 @@ namespace C1.Data.Design.Tests
 			Assert.Equal(tables, Host.Items);
 			Assert.Equal("q", Host.Edit(viaRef, "Table", "orders", "q"));
 			Assert.Equal(tables, Host.Items);
-			Assert.Same(own.SchemaComponent, r.SchemaDefComponent);
 		}
 
 		[Fact]
@@ -182,6 +181,11 @@ namespace C1.Data.Design.Tests
 			Assert.Equal(Host.Conn, Host.Edit(c, "ConnectionString", "", edit));
 			Assert.Equal(new[] { edit }, Host.Items);
 			Assert.Equal(CommonConst.strSqlServerProvider, shown);
+			// A new connection is of the OLE DB type; the host lives on through a collection after its drop-down.
+			Assert.Equal("", Host.Edit(Host.Add<C1ExpressConnection>(form), "ConnectionString", ""));
+			Assert.Equal(new[] { edit }, Host.Items);
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
 			Host.Answer(dataLink);
 			Assert.Equal(Host.Conn, Host.Edit(own, "ConnectionString", "Dsn=x", edit));
 			Assert.Equal("Provider=MSDASQL;Dsn=x", shown);

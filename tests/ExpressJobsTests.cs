@@ -142,6 +142,14 @@ namespace C1.Data.Design.Tests
 			Assert.Equal(new[] { "id:System.Int32", "name:System.String" }, table.Fields.Select(f => f.Name + ":" + f.DataType));
 			string prompt = DesignerStrings.DeleteExistingFieldsPrompt;
 			Assert.Equal(new[] { prompt, DesignerStrings.InvalidTableNameTitle, prompt, DesignerStrings.RetrieveFieldsError, prompt }, texts);
+
+			// An SQL-based table's fields follow the columns of its changed select.
+			table.SelectCommandText = "select name, id from customers";
+			Host.Answer(yes, yes);
+			Host.Verb(table, "Retrieve Fields");
+			table.SelectCommandText = "select id, name, count(*) as n from customers group by id, name";
+			Host.Verb(table, "Retrieve Fields");
+			Assert.Equal(new[] { "id", "name", "n" }, Names(table));
 		}
 
 		[Fact]

@@ -112,6 +112,45 @@ namespace C1.Data.Design.Tests
 			rel.Joins.Add(join);
 			join.ChildField = customerId;
 			ClickOk(edit, null);
+
+			// Add Table... and Add Join... need a pick: OK with no table shows a message and the dialog stays open;
+			// a join's OK is enabled only while both fields are picked (Edit... preselects both).
+			string text = null;
+			Form stayed = null;
+			bool[] ok = new bool[4];
+			Action<Form, int> readOk = (f, i) => ok[i] = ((Button)f.AcceptButton).Enabled;
+			Host.Answer(Host.Later(f =>
+				{
+					TreeView tree = (TreeView)f.Controls["tableTreeView"];
+					tree.SelectedNode = tree.Nodes[0];
+					ExpressJobsTests.Press(f, "addTableButton");
+				}),
+				Host.Later(f => f.AcceptButton.PerformClick()),
+				f => { text = Host.Message(f); f.DialogResult = DialogResult.OK; },
+				f => { stayed = f; f.DialogResult = DialogResult.Cancel; },
+				Host.Later(f =>
+				{
+					TreeView tree = (TreeView)f.Controls["tableTreeView"];
+					tree.SelectedNode = tree.Nodes[0].Nodes[0];
+					ExpressJobsTests.Press(f, "joinButton");
+				}),
+				f =>
+				{
+					AddJoinForm j = (AddJoinForm)f;
+					readOk(f, 0);
+					j.comboBoxParent.SelectedIndex = 0;
+					readOk(f, 1);
+					j.comboBoxChild.SelectedIndex = 0;
+					readOk(f, 2);
+					f.DialogResult = DialogResult.Cancel;
+				},
+				Host.Later(f => ((ListBox)f.Controls["joinsList"]).SelectedIndex = 0),
+				f => { readOk(f, 3); f.DialogResult = DialogResult.Cancel; },
+				Host.Click(DialogResult.Cancel));
+			edit();
+			Assert.Equal(DesignerStrings.SelectTableFromListMessage, text);
+			Assert.IsType<AddTableForm>(stayed);
+			Assert.Equal(new[] { false, false, true, true }, ok);
 		}
 	}
 }

@@ -147,12 +147,18 @@ namespace C1.Data.Design.Tests
 			Assert.Equal("select * from orders", da.SelectCommand.CommandText);
 			Assert.Equal(Host.Conn, da.SelectCommand.Connection.ConnectionString);
 			Assert.Equal(t.TableName, da.TableMappings["Table"].DataSetTable);
+			PropertyDescriptorCollection props = TypeDescriptor.GetProperties(da.SelectCommand);
+			props["CommandText"].SetValue(da.SelectCommand, "select id from orders");
+			props["CommandType"].SetValue(da.SelectCommand, CommandType.StoredProcedure);
+			Assert.Equal("select id from orders", t.SelectCommandText);
+			Assert.Equal(CommandTypeEnum.StoredProcedure, t.CommandType);
 		}
 
 		[Fact]
 		public void BusinessLogicEventsSelectLogic()
 		{
-			IDesignerHost h = Host.Form();
+			IDesignerHost[] forms = Host.Forms(2);
+			IDesignerHost h = forms[0];
 			C1SchemaDef def = Def(h);
 			Host.Verb(def, "Create Business Logic Components");
 			Host.Verb(def, "Business Logic Events");
@@ -168,17 +174,32 @@ namespace C1.Data.Design.Tests
 			Host.Verb(def, "Business Logic Events");
 			Assert.Same(form, Application.OpenForms.OfType<BusinessLogicForm>().Single());
 			form.Close();
+
+			// Through a schema ref on Form2 whose def was just picked in its drop-down.
+			C1SchemaRef r = Host.Add<C1SchemaRef>(forms[1]);
+			r.SchemaDef = (string)Host.Edit(r, "SchemaDef", "", def.Site.Name);
+			Host.Verb(r, "Business Logic Events");
+			form = Application.OpenForms.OfType<BusinessLogicForm>().Single();
+			Assert.Equal(new[] { "customers", "orders", "Sales" }, form.Controls.OfType<ListBox>().SelectMany(l => l.Items.Cast<string>()));
+			form.Close();
 		}
 
 		[Fact]
 		public void CreatesBusinessLogicComponents()
 		{
-			IDesignerHost h = Host.Form();
+			IDesignerHost[] forms = Host.Forms(2);
+			IDesignerHost h = forms[0];
 			C1SchemaDef def = Def(h);
-			C1TableLogic kept = Logic(def, "customers"), stale = Logic(def, "gone");
+			C1TableLogic kept = Logic(def, "customers"), stale = Logic(def, "gone"), viaRef = Logic(def, "customers");
+			// A logic bound to a ref naming a def open on Form2 is kept.
+			Host.Add<C1SchemaDef>(forms[1]).Site.Name = "otherDef";
+			C1SchemaRef other = Host.Add<C1SchemaRef>(h);
+			other.SchemaDef = "otherDef";
+			viaRef.SchemaComponent = other;
 			Host.Verb(def, "Create Business Logic Components");
 			Assert.Null(stale.Site);
-			Assert.Equal(new[] { "customersLogic", "ordersLogic" }, h.Container.Components.OfType<C1TableLogic>().Select(l => l.Site.Name).OrderBy(n => n));
+			Assert.NotNull(viaRef.Site);
+			Assert.Equal(new[] { "customersLogic", "ordersLogic" }, h.Container.Components.OfType<C1TableLogic>().Where(l => l != viaRef).Select(l => l.Site.Name).OrderBy(n => n));
 			Assert.Equal("customers", kept.Table);
 			Assert.Same(def, h.Container.Components.OfType<C1TableLogic>().Single(l => l.Table == "orders").Schema);
 			Assert.Equal("SalesLogic", h.Container.Components.OfType<C1DataSetLogic>().Single().Site.Name);

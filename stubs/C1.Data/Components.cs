@@ -3,10 +3,12 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.ComponentModel.Design.Serialization;
 using System.Data;
 using System.Drawing.Design;
 using System.IO;
+using System.Linq;
 using System.Resources;
 using System.Xml;
 using C1.Data.SchemaObjects;
@@ -83,7 +85,8 @@ namespace C1.Data
 		}
 	}
 
-	// Refers to a schema definition on another form by its name; the designer links the definition while it is open.
+	// Refers to a schema definition on another form by its name; the designer links the definition while it is open,
+	// and until then a sited reference finds it among the open forms, its own form's first.
 	[Designer("C1.Data.Design.SchemaComponentDesigner, C1.Data.Design")]
 	public class C1SchemaRef : SchemaBase
 	{
@@ -103,7 +106,19 @@ namespace C1.Data
 		[Browsable(false)]
 		public C1SchemaDef SchemaDefComponent { get; set; }
 
-		public override Schema Schema { get { return SchemaDefComponent == null ? null : SchemaDefComponent.Schema; } }
+		public override Schema Schema { get { return Def == null ? null : Def.Schema; } }
+
+		internal C1SchemaDef Def
+		{
+			get
+			{
+				IDesignerEventService des = SchemaDefComponent != null || Site == null ? null : Site.GetService(typeof(IDesignerEventService)) as IDesignerEventService;
+				if (des == null)
+					return SchemaDefComponent;
+				var defs = des.Designers.Cast<IDesignerHost>().SelectMany(h => h.Container.Components.OfType<C1SchemaDef>()).Where(d => d.Site != null && d.Site.Name == schemaDef).ToList();
+				return defs.FirstOrDefault(d => d.Site.Container == Site.Container) ?? defs.FirstOrDefault();
+			}
+		}
 	}
 
 	public abstract class BaseLogic : Component
@@ -119,7 +134,7 @@ namespace C1.Data
 			get
 			{
 				C1SchemaRef r = SchemaComponent as C1SchemaRef;
-				return schema ?? SchemaComponent as C1SchemaDef ?? (r == null ? null : r.SchemaDefComponent);
+				return schema ?? SchemaComponent as C1SchemaDef ?? (r == null ? null : r.Def);
 			}
 			set { schema = value; }
 		}

@@ -2,6 +2,7 @@
 // reading one schema table through a table view, their fields, relations and joins; and C1ExpressServices
 // (C1.Data.Express.InternalImpl), which refreshes that schema from a database.
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Data;
@@ -87,6 +88,8 @@ namespace C1.Data.Express
 		private readonly C1ExpressConnection own = new C1ExpressConnection();
 		private C1ExpressConnection connectionComponent;
 		private string tableName = "";
+		private string selectCommandText = "";
+		private CommandTypeEnum commandType = CommandTypeEnum.SqlText;
 
 		public C1ExpressTable()
 		{
@@ -123,10 +126,34 @@ namespace C1.Data.Express
 
 		public string DbTableName { get; set; } = "";
 
+		// Once the table has its SQL table, the select command is kept there, where the data adapter's edits go.
 		[Editor("C1.Data.Design.SelectSqlEditor, C1.Data.Design", typeof(UITypeEditor))]
-		public string SelectCommandText { get; set; } = "";
+		public string SelectCommandText
+		{
+			get { return SqlTable == null ? selectCommandText : SqlTable.SelectCommandText; }
+			set
+			{
+				selectCommandText = value;
+				if (SqlTable != null)
+					SqlTable.SelectCommandText = value;
+			}
+		}
 
-		public CommandTypeEnum CommandType { get; set; } = CommandTypeEnum.SqlText;
+		public CommandTypeEnum CommandType
+		{
+			get { return SqlTable == null ? commandType : SqlTable.SelectCommandType; }
+			set
+			{
+				commandType = value;
+				if (SqlTable != null)
+					SqlTable.SelectCommandType = value;
+			}
+		}
+
+		private DbTable SqlTable
+		{
+			get { return CompositeTableName.Length == 0 && selectCommandText.Length > 0 ? ExpressConnection.Schema.Tables[TableName] as DbTable : null; }
+		}
 
 		[Editor("C1.Data.Express.Designers.C1ExpressFieldCollectionEditor, C1.Data.Design", typeof(UITypeEditor))]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
@@ -304,12 +331,10 @@ namespace C1.Data.Express.InternalImpl
 			DbTable db = s.Tables[table.SchemaTableName] as DbTable;
 			if (db == null)
 			{
-				db = new DbTable(s) { Name = table.SchemaTableName };
+				db = new DbTable(s) { Name = table.SchemaTableName, SelectCommandText = table.SelectCommandText, SelectCommandType = table.CommandType };
 				s.Tables.Add(db);
 			}
 			db.DataMode = DataModeEnum.SQL;
-			db.SelectCommandText = table.SelectCommandText;
-			db.SelectCommandType = table.CommandType;
 			db.Connection = table.ExpressConnection.DbConnection;
 			if (bindFields && db.Connection.DataAdapterType != null)
 				using (IDbConnection cn = db.Connection.Open())
@@ -340,6 +365,10 @@ namespace C1.Data.Express.InternalImpl
 			if (st != null)
 				foreach (Field f in st.Fields.Where(f => !view.Fields.Any(vf => vf.TableField == f)).ToList())
 					new TableViewField(view, f);
+			// The view's fields follow the table's; fields of no table come last.
+			List<TableViewField> ordered = view.Fields.OrderBy(vf => vf.TableField == null ? int.MaxValue : st.Fields.IndexOf(vf.TableField)).ToList();
+			view.Fields.Clear();
+			ordered.ForEach(view.Fields.Add);
 			table.Fields.Clear();
 			foreach (TableViewField vf in view.Fields)
 			{
@@ -361,13 +390,18 @@ namespace C1.Data.Express.InternalImpl
 				s.Relations.Remove(r);
 		}
 
-		// Fields keep their objects by name, so joins and views that use them stay bound.
+		// Fields keep their objects by name, so joins and views that use them stay bound, and follow the columns' order.
 		private static void SyncFields(Table t, DataTable dt)
 		{
 			foreach (Field f in t.Fields.Where(f => !dt.Columns.Contains(f.Name)).ToList())
 				t.Fields.Remove(f);
 			foreach (DataColumn c in dt.Columns)
-				(t.Fields[c.ColumnName] ?? new Field(t) { Name = c.ColumnName }).DataType = c.DataType;
+			{
+				Field f = t.Fields[c.ColumnName] ?? new Field(t) { Name = c.ColumnName };
+				f.DataType = c.DataType;
+				t.Fields.Remove(f);
+				t.Fields.Add(f);
+			}
 		}
 
 		private static string SourceTable(Field f)

@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Data.Common;
 using System.Data.Odbc;
-using System.Data.OleDb;
 using System.Drawing.Design;
 using System.Globalization;
 using System.Linq;
@@ -211,17 +210,18 @@ namespace C1.Data.SchemaObjects
 		}
 	}
 
-	// A database connection: its type picks the ADO.NET classes (ODBC, OLE DB, or none for XML).
+	// A database connection: its type picks the ADO.NET classes (ODBC, or none for XML). Mono's OLE DB
+	// classes throw from their constructors and finalizers, so the ODBC classes stand in for OLE DB too.
 	public class Connection : SchemaObject
 	{
 		public ConnectionTypeEnum ConnectionType { get; set; }
 		public string ConnectionString { get; set; } = "";
 
-		public Type DataAdapterType { get { return Pick(typeof(OdbcDataAdapter), typeof(OleDbDataAdapter)); } }
-		public Type CommandCompType { get { return Pick(typeof(OdbcCommand), typeof(OleDbCommand)); } }
-		public Type ConnectionCompType { get { return Pick(typeof(OdbcConnection), typeof(OleDbConnection)); } }
+		public Type DataAdapterType { get { return Pick(typeof(OdbcDataAdapter)); } }
+		public Type CommandCompType { get { return Pick(typeof(OdbcCommand)); } }
+		public Type ConnectionCompType { get { return Pick(typeof(OdbcConnection)); } }
 		public string ConnectionTypeName { get { return ConnectionType.ToString(); } }
-		public string NewSelectCommandName { get { return IsOdbc(ConnectionType) ? "odbcSelectCommand" : "oleDbSelectCommand"; } }
+		public string NewSelectCommandName { get { return "odbcSelectCommand"; } }
 
 		// The Data Link dialog edits OLE DB strings, so an ODBC string goes through the ODBC provider.
 		public static string InitConnectionStringBeforeEditing(string connectionString, ConnectionTypeEnum type)
@@ -239,9 +239,9 @@ namespace C1.Data.SchemaObjects
 				.Where(p => p.Length > 0 && !oleDbKeys.Contains(p.Split('=')[0].Trim().ToLowerInvariant())).ToArray());
 		}
 
-		private Type Pick(Type odbc, Type oleDb)
+		private Type Pick(Type odbc)
 		{
-			return IsOdbc(ConnectionType) ? odbc : IsOleDb(ConnectionType) ? oleDb : null;
+			return IsOdbc(ConnectionType) || IsOleDb(ConnectionType) ? odbc : null;
 		}
 
 		private static bool IsOdbc(ConnectionTypeEnum type)

@@ -46,6 +46,7 @@ namespace C1.Data.Express.Designers
 			this.comboBoxParent.Name = "comboBoxParent";
 			this.comboBoxParent.Size = new System.Drawing.Size(160, 21);
 			this.comboBoxParent.TabIndex = 1;
+			this.comboBoxParent.SelectedIndexChanged += new System.EventHandler(this.comboBox_SelectedIndexChanged);
 			// 
 			// labelChild
 			// 
@@ -62,10 +63,12 @@ namespace C1.Data.Express.Designers
 			this.comboBoxChild.Name = "comboBoxChild";
 			this.comboBoxChild.Size = new System.Drawing.Size(160, 21);
 			this.comboBoxChild.TabIndex = 3;
+			this.comboBoxChild.SelectedIndexChanged += new System.EventHandler(this.comboBox_SelectedIndexChanged);
 			// 
 			// buttonOK
 			// 
 			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.buttonOK.Enabled = false;
 			this.buttonOK.Location = new System.Drawing.Point(188, 64);
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.TabIndex = 4;
@@ -103,5 +106,11 @@ namespace C1.Data.Express.Designers
 
 		}
 		#endregion
+
+		// The caller reads both picks after OK.
+		private void comboBox_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			buttonOK.Enabled = comboBoxParent.SelectedItem != null && comboBoxChild.SelectedItem != null;
+		}
 	}
 }

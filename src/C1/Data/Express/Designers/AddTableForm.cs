@@ -74,11 +74,11 @@ namespace C1.Data.Express.Designers
 			// buttonOK
 			// 
 			this.buttonOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.buttonOK.Location = new System.Drawing.Point(84, 244);
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.TabIndex = 4;
 			this.buttonOK.Text = "OK";
+			this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
 			// 
 			// buttonCancel
 			// 
@@ -112,5 +112,14 @@ namespace C1.Data.Express.Designers
 
 		}
 		#endregion
+
+		// The caller reads the picked table after OK, so OK closes only with a pick.
+		private void buttonOK_Click(object sender, System.EventArgs e)
+		{
+			if (comboBoxTables.SelectedItem == null)
+				MessageBox.Show(C1.Data.Design.DesignerStrings.SelectTableFromListMessage);
+			else
+				DialogResult = DialogResult.OK;
+		}
 	}
 }
