@@ -112,9 +112,11 @@ namespace C1.Data
 		{
 			get
 			{
-				IDesignerEventService des = SchemaDefComponent != null || Site == null ? null : Site.GetService(typeof(IDesignerEventService)) as IDesignerEventService;
-				if (des == null)
+				if (SchemaDefComponent != null || Site == null)
 					return SchemaDefComponent;
+				IDesignerEventService des = Site.GetService(typeof(IDesignerEventService)) as IDesignerEventService;
+				if (des == null)
+					return null;
 				var defs = des.Designers.Cast<IDesignerHost>().SelectMany(h => h.Container.Components.OfType<C1SchemaDef>()).Where(d => d.Site != null && d.Site.Name == schemaDef).ToList();
 				return defs.FirstOrDefault(d => d.Site.Container == Site.Container) ?? defs.FirstOrDefault();
 			}
