@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel.Design;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using C1.Data.Express;
 using C1.Data.Express.Designers;
@@ -115,7 +116,7 @@ namespace C1.Data.Design.Tests
 
 			// Add Table... and Add Join... need a pick: OK with no table shows a message and the dialog stays open;
 			// a join's OK is enabled only while both fields are picked (Edit... preselects both).
-			string text = null;
+			string text = null, selected = null;
 			Form stayed = null;
 			bool[] ok = new bool[4];
 			Action<Form, int> readOk = (f, i) => ok[i] = ((Button)f.AcceptButton).Enabled;
@@ -146,9 +147,16 @@ namespace C1.Data.Design.Tests
 				},
 				Host.Later(f => ((ListBox)f.Controls["joinsList"]).SelectedIndex = 0),
 				f => { readOk(f, 3); f.DialogResult = DialogResult.Cancel; },
-				Host.Click(DialogResult.Cancel));
+				f =>
+				{
+					// Activating the form again (the edit dialog closed) keeps the picked node.
+					typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { EventArgs.Empty });
+					selected = ((TreeView)f.Controls["tableTreeView"]).SelectedNode.Text;
+					f.DialogResult = DialogResult.Cancel;
+				});
 			edit();
 			Assert.Equal(DesignerStrings.SelectTableFromListMessage, text);
+			Assert.Equal("orders", selected);
 			Assert.IsType<AddTableForm>(stayed);
 			Assert.Equal(new[] { false, false, true, true }, ok);
 		}

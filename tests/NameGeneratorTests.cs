@@ -25,6 +25,14 @@ namespace C1.Data.Design.Tests
 		}
 
 		[Fact]
+		public void ReadsArgumentListToTheLastBracket()
+		{
+			int pos = 1;
+			Assert.Equal("(a, (b)", NameGenerator.ReadArgumentList("f(a, (b))", ref pos));
+			Assert.Equal(8, pos);
+		}
+
+		[Fact]
 		public void ListenersRejectAndRename()
 		{
 			NameGenerator g = new NameGenerator();

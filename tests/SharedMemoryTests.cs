@@ -1,3 +1,4 @@
+using System.IO;
 using System.Runtime.InteropServices;
 using Xunit;
 using State = C1.Data.Design.DesignerSharedMemory.DesignerState;
@@ -31,6 +32,11 @@ namespace C1.Data.Design.Tests
 			Assert.Equal(State.Closed, DesignerSharedMemory.LoadState());
 			DesignerSharedMemory.SaveState(State.Idle);
 			Assert.Equal(State.Idle, DesignerSharedMemory.LoadState());
+			// Saving again opens no further handle (each holds a file descriptor here).
+			int open = Directory.GetFileSystemEntries("/proc/self/fd").Length;
+			DesignerSharedMemory.SaveState(State.Active);
+			DesignerSharedMemory.SaveState(State.Idle);
+			Assert.Equal(open, Directory.GetFileSystemEntries("/proc/self/fd").Length);
 		}
 	}
 }

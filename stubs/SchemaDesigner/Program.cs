@@ -8,7 +8,7 @@ using Microsoft.Win32;
 class Program
 {
 	[DllImport("libKernel32.so", CharSet=CharSet.Unicode)]
-	static extern IntPtr CreateFileMappingW(uint hFile, uint attributes, uint protect, uint sizeHigh, uint sizeLow, string name);
+	static extern IntPtr CreateFileMappingW(IntPtr hFile, uint attributes, uint protect, uint sizeHigh, uint sizeLow, string name);
 	[DllImport("libKernel32.so", CharSet=CharSet.Unicode)]
 	static extern IntPtr OpenFileMappingW(uint access, int inherit, string name);
 	[DllImport("libKernel32.so")]
@@ -24,7 +24,7 @@ class Program
 
 	static IntPtr Create(string name, uint size)
 	{
-		return CreateFileMappingW(0xFFFFFFFF, 0, 4, 0, size, Key + name);
+		return CreateFileMappingW(new IntPtr(-1), 0, 4, 0, size, Key + name);
 	}
 
 	static IntPtr View(IntPtr map)

@@ -35,7 +35,7 @@ static H *open_block(const uint16_t *wname, size_t size, int create)
 	return h;
 }
 
-void *CreateFileMappingW(uint32_t hFile, uint32_t attributes, uint32_t protect, uint32_t sizeHigh, uint32_t sizeLow, const uint16_t *name)
+void *CreateFileMappingW(void *hFile, uint32_t attributes, uint32_t protect, uint32_t sizeHigh, uint32_t sizeLow, const uint16_t *name)
 {
 	return open_block(name, ((size_t)sizeHigh << 32) | sizeLow, 1);
 }
@@ -72,13 +72,16 @@ int UnmapViewOfFile(void *addr)
 	return 0;
 }
 
-/* The creating process removes the name; views already mapped elsewhere stay valid. */
+/* The creating process removes the name with its last handle to it; views already mapped elsewhere stay valid. */
 int CloseHandle(H *h)
 {
-	H **ph;
+	H **ph, *o;
 	for (ph = &handles; *ph; ph = &(*ph)->next)
 		if (*ph == h) {
 			*ph = h->next;
+			for (o = handles; h->created && o; o = o->next)
+				if (!strcmp(o->name, h->name))
+					o->created = 1, h->created = 0;
 			if (h->created)
 				shm_unlink(h->name);
 			close(h->fd);

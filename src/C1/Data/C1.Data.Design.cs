@@ -173,9 +173,7 @@ namespace C1.Data
 			text.Substring(pos);
 			int depth = 0;
 			int i = pos + 1;
-			// The last character is never checked, so a ")" at the very end of the text is not
-			// found and the result is empty.
-			while (i < text.Length - 1)
+			while (i < text.Length)
 			{
 				if (text[i] == '(')
 				{

@@ -1,7 +1,7 @@
 namespace Interop.Msdasc
 {
 	[System.Runtime.InteropServices.ComImport]
-	[System.Runtime.InteropServices.CoClassAttribute(typeof(DataLinksClass))]
+	[System.Runtime.InteropServices.CoClassAttribute(typeof(ConnectionClass))]
 	[System.Runtime.InteropServices.TypeLibType((System.Runtime.InteropServices.TypeLibTypeFlags.FDispatchable | System.Runtime.InteropServices.TypeLibTypeFlags.FDual))]
 	[System.Runtime.InteropServices.Guid("00000550-0000-0010-8000-00AA006D2EA4")]
 	[System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]

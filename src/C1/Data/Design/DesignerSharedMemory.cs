@@ -13,7 +13,7 @@ namespace C1.Data.Design
 	internal class DesignerSharedMemory
 	{
 		[DllImport("Kernel32.dll", EntryPoint="CreateFileMappingW")]
-		private static extern IntPtr CreateFileMapping(uint hFile,
+		private static extern IntPtr CreateFileMapping(IntPtr hFile,
 			uint lpFileMappingAttributes, uint flProtect, uint dwMaximumSizeLow,
 			uint dwMaximumSizeHigh, IntPtr lpName);
 
@@ -36,13 +36,14 @@ namespace C1.Data.Design
 
 		private IntPtr fileSchemaDefinitionMap = IntPtr.Zero;
 		private IntPtr ourProcessNameMap = IntPtr.Zero;
+		private static IntPtr stateMap = IntPtr.Zero;
 
 		//***************************************************
 		// constants that we use
 		//***************************************************
 
 		// win32 constants
-		internal const uint INVALID_HANDLE_VALUE = 0xFFFFFFFF;
+		internal static readonly IntPtr INVALID_HANDLE_VALUE = new IntPtr(-1);
 		internal const uint PAGE_READWRITE = 0x04;
 		/// <summary>
 		/// Covers standard rights together with every section access bit.
@@ -123,9 +124,13 @@ namespace C1.Data.Design
 			// Copy our value into shared memory
 			Marshal.Copy(newState, 0, fileMapStreamValue, 1);
 
-			// The mapping handle is left open; that keeps the named block, and the saved state,
-			// alive for other processes.
+			// The first mapping handle is left open; that keeps the named block, and the saved
+			// state, alive for other processes. Later handles to the same block are closed.
 			UnmapViewOfFile(fileMapStreamValue);
+			if (stateMap == IntPtr.Zero)
+				stateMap = fileMapFileHandleValue;
+			else
+				CloseHandle(fileMapFileHandleValue);
 		}
 
 		internal static DesignerState LoadState()

@@ -456,13 +456,14 @@ namespace C1.Data.Design {
 		}
 
 		/// <summary>
-		/// Releasing the session on dispose frees the shared memory even while the timer still
-		/// expects it.
+		/// Releasing the session on dispose frees the shared memory; the polling timer stops with it.
 		/// </summary>
 		protected override void Dispose(bool disposing) {
 			if (disposing) {
 				if (m_httpProcess != null) m_httpProcess.ReleaseSession();
 				m_httpProcess = null;
+				if (m_ClrTimer != null) m_ClrTimer.Dispose();
+				m_ClrTimer = null;
 			}
 			base.Dispose(disposing);
 		}

@@ -88,9 +88,12 @@ namespace C1.Data.Design
             frm.SqlTextBox.Text = value != null ? value.ToString() : "";
 			// Only a changed text is returned, so cancelling or confirming unchanged text leaves
 			// the property untouched.
-			if (frm.ShowDialog()==DialogResult.OK && !frm.SqlTextBox.Text.Equals(value))
+			DialogResult result = frm.ShowDialog();
+			string text = frm.SqlTextBox.Text;
+			frm.Dispose();
+			if (result==DialogResult.OK && !text.Equals(value))
 			{
-				return frm.SqlTextBox.Text;
+				return text;
 			}
 
 			return value;

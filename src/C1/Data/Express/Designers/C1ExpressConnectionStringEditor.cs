@@ -129,7 +129,9 @@ namespace C1.Data.Express.Designers
 						UITypeEditor edRedirect = null;
 						// GetType is called with throwOnError false, so an unresolvable editor
 						// type name leaves this path.
-						edRedirect = Activator.CreateInstance(Type.GetType(ea.EditorTypeName,false)) as UITypeEditor;
+						Type edType = Type.GetType(ea.EditorTypeName,false);
+						if (edType!=null)
+							edRedirect = Activator.CreateInstance(edType) as UITypeEditor;
 						if (edRedirect!=null)
 						{
 							// The redirected context makes the nested editor see the connection
@@ -212,10 +214,11 @@ namespace C1.Data.Express.Designers
 					{
 						conn.ConnectionString = C1.Data.CommonConst.strJetProvider;
 					}
+					bool confirmed;
 					try
 					{
 						//invoke the data connection dialog
-						dsl.PromptEdit(ref newConn);
+						confirmed = dsl.PromptEdit(ref newConn);
 					}
 					catch
 					{
@@ -224,12 +227,12 @@ namespace C1.Data.Express.Designers
 						conn.ConnectionString = "";
 						// Retried once with an empty string after the first prompt throws; a
 						// second failure propagates after the flag is cleared.
-						dsl.PromptEdit(ref newConn);
+						confirmed = dsl.PromptEdit(ref newConn);
 					}
 
-					// The dialog's result is filtered for this connection type before becoming the
-					// new value.
-					if (conn.ConnectionString!=null)
+					// A confirmed dialog's result is filtered for this connection type before
+					// becoming the new value.
+					if (confirmed && conn.ConnectionString!=null)
 					{
 						//filter the resulting connectionstring 
 						value = C1.Data.SchemaObjects.Connection.FilterConnectionString(conn.ConnectionString,this.m_Connection.ConnectionType);

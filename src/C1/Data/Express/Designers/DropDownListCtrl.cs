@@ -81,12 +81,14 @@ namespace C1.Data.Express.Designers {
 		}
 		
 		/// <summary>
-		/// Any key other than Enter also closes the drop-down, without a selection being made.
+		/// Escape also closes the drop-down, without a selection being made; other keys move through
+		/// the list.
 		/// </summary>
 		private void listItems_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) {
 			if(e.KeyCode == Keys.Enter && ItemsListBox.SelectedItems.Count == 1)
 				_Owner.OnSelectItem(((ListPair)ItemsListBox.SelectedItems[0]).Value, ref _Owner.autoComplete);
-			CloseDropDown();
+			if(e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape)
+				CloseDropDown();
 		}
 		private void listItems_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) {
 		}

@@ -497,7 +497,7 @@ namespace C1.Data.Express.Designers
 
 		private void TableDesignerForm_Activated(object sender, System.EventArgs e)
 		{
-			if (this.tableTreeView.Nodes.Count > 0)
+			if (this.tableTreeView.SelectedNode == null && this.tableTreeView.Nodes.Count > 0)
 				this.tableTreeView.SelectedNode = this.tableTreeView.Nodes[0];
 			if (this.tableTreeView.SelectedNode == null)
 			{
