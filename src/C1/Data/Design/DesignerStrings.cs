@@ -119,8 +119,8 @@ namespace C1.Data.Design
 		internal static readonly string NewViewRelationName = "NewViewRelation";
 		internal static readonly string ExpressFieldName = "ExpressField";
 		
-		internal static readonly int ValueOne = 1;
-		internal static readonly int ValueZero = 0;
+		internal static readonly int ReverseRelationImageIndex = 1;
+		internal static readonly int RelationImageIndex = 0;
 		internal static readonly int ValueThree = 3;
 		internal static readonly int ValueTwo = 2;
 	}

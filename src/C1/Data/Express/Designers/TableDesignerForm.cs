@@ -96,7 +96,7 @@ namespace C1.Data.Express.Designers
 			// Image index one marks a node whose schema relation runs opposite to the tree, so the
 			// tree parent is the relation's child and join sides must be swapped for display and
 			// editing.
-			lookReverse = ( this.tableTreeView.SelectedNode.ImageIndex == DesignerStrings.ValueOne );
+			lookReverse = ( this.tableTreeView.SelectedNode.ImageIndex == DesignerStrings.ReverseRelationImageIndex );
 
 			// The relation is found by matching the view pair: the tree parent node's view is the
 			// relation's Parent and the selected node's view is its Child. Null is returned if no
@@ -156,8 +156,8 @@ namespace C1.Data.Express.Designers
 					topView = view;
 					topNode = this.tableTreeView.Nodes.Add( topView.Name );
 					topNode.Tag = topView;
-					topNode.ImageIndex = DesignerStrings.ValueZero;
-					topNode.SelectedImageIndex = DesignerStrings.ValueZero;
+					topNode.ImageIndex = DesignerStrings.RelationImageIndex;
+					topNode.SelectedImageIndex = DesignerStrings.RelationImageIndex;
 					break;
 				}
 			}
@@ -180,9 +180,9 @@ namespace C1.Data.Express.Designers
 					// parent, the arrow points downward (image zero); otherwise it is reversed
 					// (image one).
 					if (relation.Parent.Table == relation.Relation.Parent)
-						n.ImageIndex = DesignerStrings.ValueZero;
+						n.ImageIndex = DesignerStrings.RelationImageIndex;
 					else
-						n.ImageIndex = DesignerStrings.ValueOne;
+						n.ImageIndex = DesignerStrings.ReverseRelationImageIndex;
 					n.SelectedImageIndex = n.ImageIndex;
 					// Recursion follows ViewRelations, so a cycle of views would never end.
 					AddTreeBranch( n );
@@ -280,7 +280,7 @@ namespace C1.Data.Express.Designers
 
 			// The image index must agree with the relation direction set above, because
 			// GetSelectedRelation and AddTreeBranch read direction from it.
-			newNode.ImageIndex = isReadOnly ? DesignerStrings.ValueZero : DesignerStrings.ValueOne;
+			newNode.ImageIndex = isReadOnly ? DesignerStrings.RelationImageIndex : DesignerStrings.ReverseRelationImageIndex;
 			newNode.SelectedImageIndex = newNode.ImageIndex;
 
 			if (parentNode != null)
@@ -397,7 +397,7 @@ namespace C1.Data.Express.Designers
 				// Only one branch may hang off a node as a related table. When the check returns
 				// true, only child tables are allowed.
 				this.relatedTableMenu.Enabled = !C1.Data.Designer.Common.ComCtrlServices.BrunchingExists( this.tableTreeView,
-					0, this.tableTreeView.SelectedNode );
+					DesignerStrings.RelationImageIndex, this.tableTreeView.SelectedNode );
 				this.childTableMenu.Enabled = true;
 			}
 			else
@@ -472,7 +472,7 @@ namespace C1.Data.Express.Designers
 			if (this.tableTreeView.SelectedNode != null)
 			{
 				form.radioButtonRelatedTable.Enabled = !C1.Data.Designer.Common.ComCtrlServices.BrunchingExists(
-					this.tableTreeView, 0, this.tableTreeView.SelectedNode );
+					this.tableTreeView, DesignerStrings.RelationImageIndex, this.tableTreeView.SelectedNode );
 				if (form.radioButtonRelatedTable.Enabled)
 					form.radioButtonRelatedTable.Checked = true;
 				else
