@@ -34,7 +34,7 @@ namespace C1.Data.Express.Designers
 		private System.Windows.Forms.Button buttonOK;
 		private System.Windows.Forms.CheckBox checkBoxConstraints;
 		private System.ComponentModel.IContainer components;
-		private bool fillingCheckBoxes;
+		private bool checkBoxesFilled;
 		private C1.Data.SchemaObjects.CompositeTable table = null;
 		private C1ExpressTable tableObject = null;
 		private SchemaImporter importer = null;
@@ -92,7 +92,7 @@ namespace C1.Data.Express.Designers
 				return null;
 
 			TableView view = (TableView)this.tableTreeView.SelectedNode.Tag;
-			TableView childView = (TableView)this.tableTreeView.SelectedNode.Parent.Tag;
+			TableView parentView = (TableView)this.tableTreeView.SelectedNode.Parent.Tag;
 			// Image index one marks a node whose schema relation runs opposite to the tree, so the
 			// tree parent is the relation's child and join sides must be swapped for display and
 			// editing.
@@ -103,7 +103,7 @@ namespace C1.Data.Express.Designers
 			// pair matches.
 			foreach(ViewRelation relation in this.table.CompositeTableDef.ViewRelations)
 			{
-				if (relation.Parent == childView && relation.Child == view)
+				if (relation.Parent == parentView && relation.Child == view)
 					return (SimpleRelation)relation.Relation;
 			}
 			return null;
@@ -237,14 +237,13 @@ namespace C1.Data.Express.Designers
 		}
 
 		//Creates a new table in tableTreeView.SelectedNode
-		private void NewTable( TreeNode parentNode, string srcTable, bool isReadOnly )
+		private void NewTable( TreeNode parentNode, string srcTable, bool isRelated )
 		{
 			//Adds a new table
             TableView newView = new CompositeDefView(this.table.CompositeTableDef, null);
-            // The flag passed in means "related" (parent-to-child along the tree) rather than
-            // read-only. A related table starts writable and a child table starts read-only, hence
-            // the negation.
-            newView.ReadOnly = !isReadOnly;
+            // A related table (parent-to-child along the tree) starts writable and a child table
+            // starts read-only.
+            newView.ReadOnly = !isRelated;
 			// Produces a view name unique among the composite's views, built from the source table
 			// name plus "_" when the plain name is already used.
 			newView.Name = Schema.GetUniqueName(this.table.CompositeTableDef.TableViews, srcTable + "_", srcTable);
@@ -259,7 +258,7 @@ namespace C1.Data.Express.Designers
 				rel.Name = Schema.GetUniqueName(this.table.Schema.Relations, DesignerStrings.NewRelationName + "_", DesignerStrings.NewRelationName, null);
 				// For a related table the tree parent's table is the schema parent. For a child
 				// table the roles swap, which is the reversed case marked by image index one.
-				if (isReadOnly)
+				if (isRelated)
 				{
 					rel.Parent = ((TableView)parentNode.Tag).Table;
 					rel.Child = newView.Table;
@@ -280,7 +279,7 @@ namespace C1.Data.Express.Designers
 
 			// The image index must agree with the relation direction set above, because
 			// GetSelectedRelation and AddTreeBranch read direction from it.
-			newNode.ImageIndex = isReadOnly ? DesignerStrings.RelationImageIndex : DesignerStrings.ReverseRelationImageIndex;
+			newNode.ImageIndex = isRelated ? DesignerStrings.RelationImageIndex : DesignerStrings.ReverseRelationImageIndex;
 			newNode.SelectedImageIndex = newNode.ImageIndex;
 
 			if (parentNode != null)
@@ -317,14 +316,14 @@ namespace C1.Data.Express.Designers
 		{
 			// The same handler serves all three submenus. Only items under the child menu create a
 			// reversed (child) table; top-level and related items count as related.
-			bool isReadOnly = true;
+			bool isRelated = true;
 			for(int i = 0; i < this.childTableMenu.MenuItems.Count; i++)
 				if (this.childTableMenu.MenuItems[i] == sender)
 				{
-					isReadOnly = false;
+					isRelated = false;
 					break;
 				}
-			NewTable( this.tableTreeView.SelectedNode, ((MenuItem)sender).Text, isReadOnly );
+			NewTable( this.tableTreeView.SelectedNode, ((MenuItem)sender).Text, isRelated );
 		}
 		
 		//Removes the child nodes of a table and their views
@@ -515,7 +514,7 @@ namespace C1.Data.Express.Designers
 			// Setting the flag false makes the CheckedChanged handlers ignore the programmatic
 			// changes below. It is set true only at the end, so those changes are not written back
 			// to the model.
-			fillingCheckBoxes = false;
+			checkBoxesFilled = false;
 			this.readOnlyCheckBox.Enabled = true;
 			FillJoins();
 			this.readOnlyCheckBox.Checked = ((TableView)e.Node.Tag).ReadOnly;
@@ -531,7 +530,7 @@ namespace C1.Data.Express.Designers
 			SimpleRelation rel = GetSelectedRelation();
 			if (rel != null)
 				this.checkBoxConstraints.Checked = rel.EnforceConstraints; 
-			fillingCheckBoxes = true;              
+			checkBoxesFilled = true;              
 		}
 
 		//Clears tree
@@ -571,7 +570,7 @@ namespace C1.Data.Express.Designers
 
 		private void OnReadOnlyChanged(object sender, System.EventArgs e)
 		{
-			if (!fillingCheckBoxes)
+			if (!checkBoxesFilled)
 				return;
 			if (this.tableTreeView.SelectedNode == null)
 				return;
@@ -668,7 +667,7 @@ namespace C1.Data.Express.Designers
 
 		private void checkBoxConstraints_CheckedChanged(object sender, System.EventArgs e)
 		{
-			if (!fillingCheckBoxes)
+			if (!checkBoxesFilled)
 				return;
 			if (this.tableTreeView.SelectedNode == null)
 				return;
