@@ -7,7 +7,7 @@ namespace C1.Data.Designer.Common
 		/// <summary>
 		/// True when the node already has a child node with the given image index.
 		/// </summary>
-		internal static bool BrunchingExists(TreeView tree, int imageIndex, TreeNode node)
+		internal static bool BranchingExists(TreeView tree, int imageIndex, TreeNode node)
 		{
 			foreach (TreeNode child in node.Nodes)
 				if (child.ImageIndex == imageIndex)

@@ -395,7 +395,7 @@ namespace C1.Data.Express.Designers
 			{
 				// Only one branch may hang off a node as a related table. When the check returns
 				// true, only child tables are allowed.
-				this.relatedTableMenu.Enabled = !C1.Data.Designer.Common.ComCtrlServices.BrunchingExists( this.tableTreeView,
+				this.relatedTableMenu.Enabled = !C1.Data.Designer.Common.ComCtrlServices.BranchingExists( this.tableTreeView,
 					DesignerStrings.RelationImageIndex, this.tableTreeView.SelectedNode );
 				this.childTableMenu.Enabled = true;
 			}
@@ -470,7 +470,7 @@ namespace C1.Data.Express.Designers
 			FillTableMenu( null, form.comboBoxTables );
 			if (this.tableTreeView.SelectedNode != null)
 			{
-				form.radioButtonRelatedTable.Enabled = !C1.Data.Designer.Common.ComCtrlServices.BrunchingExists(
+				form.radioButtonRelatedTable.Enabled = !C1.Data.Designer.Common.ComCtrlServices.BranchingExists(
 					this.tableTreeView, DesignerStrings.RelationImageIndex, this.tableTreeView.SelectedNode );
 				if (form.radioButtonRelatedTable.Enabled)
 					form.radioButtonRelatedTable.Checked = true;
