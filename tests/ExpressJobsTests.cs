@@ -163,7 +163,7 @@ namespace C1.Data.Design.Tests
 					Press(f, "NewButton");
 					((ComboBox)f.Controls["Parentcombo"]).SelectedItem = "customers";
 					((ComboBox)f.Controls["Childcombo"]).SelectedItem = "orders";
-					Press(f, "ClearButton");
+					Press(f, "NewJoinButton");
 				}),
 				f => Join(f, "id", "customer_id"),
 				f =>

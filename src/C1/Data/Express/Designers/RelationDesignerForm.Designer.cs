@@ -15,8 +15,8 @@ namespace C1.Data.Express.Designers
 			this.listView1 = new System.Windows.Forms.ListView();
 			this.NewButton = new System.Windows.Forms.Button();
 			this.RemoveButton = new System.Windows.Forms.Button();
-			this.buttonUpdate = new System.Windows.Forms.Button();
-			this.buttonDelete = new System.Windows.Forms.Button();
+			this.buttonMoveUp = new System.Windows.Forms.Button();
+			this.buttonMoveDown = new System.Windows.Forms.Button();
 			this.DisplayNameLabel = new System.Windows.Forms.Label();
 			this.textBoxDisplayName = new System.Windows.Forms.TextBox();
 			this.label13 = new System.Windows.Forms.Label();
@@ -29,22 +29,22 @@ namespace C1.Data.Express.Designers
 			this.ChildMastercombo = new System.Windows.Forms.ComboBox();
 			this.label1 = new System.Windows.Forms.Label();
 			this.listBox1 = new System.Windows.Forms.ListBox();
-			this.ClearButton = new System.Windows.Forms.Button();
-			this.EditButton = new System.Windows.Forms.Button();
-			this.DeleteButton = new System.Windows.Forms.Button();
+			this.NewJoinButton = new System.Windows.Forms.Button();
+			this.EditJoinButton = new System.Windows.Forms.Button();
+			this.DeleteJoinButton = new System.Windows.Forms.Button();
 			this.label15 = new System.Windows.Forms.Label();
 			this.comboBoxUpdateRule = new System.Windows.Forms.ComboBox();
 			this.label16 = new System.Windows.Forms.Label();
 			this.comboBoxDeleteRule = new System.Windows.Forms.ComboBox();
 			this.MasterDetailCheckBox = new System.Windows.Forms.CheckBox();
-			this.NestedCheckBox = new System.Windows.Forms.CheckBox();
+			this.EnforceConstraintsCheckBox = new System.Windows.Forms.CheckBox();
 			this.checkBoxGetRowsEvent = new System.Windows.Forms.CheckBox();
 			this.buttonOK = new System.Windows.Forms.Button();
 			this.buttonCancel = new System.Windows.Forms.Button();
 			this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
 			this.contextMenu1 = new System.Windows.Forms.ContextMenu();
-			this.menuItemSwap = new System.Windows.Forms.MenuItem();
-			this.menuItemSwap2 = new System.Windows.Forms.MenuItem();
+			this.menuItemMoveUp = new System.Windows.Forms.MenuItem();
+			this.menuItemMoveDown = new System.Windows.Forms.MenuItem();
 			this.relationsImages = new System.Windows.Forms.ImageList(this.components);
 			this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
 			this.SuspendLayout();
@@ -92,23 +92,23 @@ namespace C1.Data.Express.Designers
 			this.RemoveButton.Text = "Remove";
 			this.RemoveButton.Click += new System.EventHandler(this.RemoveButton_Click);
 			// 
-			// buttonUpdate
+			// buttonMoveUp
 			// 
-			this.buttonUpdate.Location = new System.Drawing.Point(8, 378);
-			this.buttonUpdate.Name = "buttonUpdate";
-			this.buttonUpdate.Size = new System.Drawing.Size(98, 23);
-			this.buttonUpdate.TabIndex = 4;
-			this.buttonUpdate.Text = "Move Up";
-			this.buttonUpdate.Click += new System.EventHandler(this.buttonUpdate_Click);
+			this.buttonMoveUp.Location = new System.Drawing.Point(8, 378);
+			this.buttonMoveUp.Name = "buttonMoveUp";
+			this.buttonMoveUp.Size = new System.Drawing.Size(98, 23);
+			this.buttonMoveUp.TabIndex = 4;
+			this.buttonMoveUp.Text = "Move Up";
+			this.buttonMoveUp.Click += new System.EventHandler(this.buttonMoveUp_Click);
 			// 
-			// buttonDelete
+			// buttonMoveDown
 			// 
-			this.buttonDelete.Location = new System.Drawing.Point(110, 378);
-			this.buttonDelete.Name = "buttonDelete";
-			this.buttonDelete.Size = new System.Drawing.Size(98, 23);
-			this.buttonDelete.TabIndex = 5;
-			this.buttonDelete.Text = "Move Down";
-			this.buttonDelete.Click += new System.EventHandler(this.buttonDelete_Click);
+			this.buttonMoveDown.Location = new System.Drawing.Point(110, 378);
+			this.buttonMoveDown.Name = "buttonMoveDown";
+			this.buttonMoveDown.Size = new System.Drawing.Size(98, 23);
+			this.buttonMoveDown.TabIndex = 5;
+			this.buttonMoveDown.Text = "Move Down";
+			this.buttonMoveDown.Click += new System.EventHandler(this.buttonMoveDown_Click);
 			// 
 			// DisplayNameLabel
 			// 
@@ -211,32 +211,32 @@ namespace C1.Data.Express.Designers
 			this.listBox1.TabIndex = 17;
 			this.listBox1.DoubleClick += new System.EventHandler(this.editListItem_Click);
 			// 
-			// ClearButton
+			// NewJoinButton
 			// 
-			this.ClearButton.Location = new System.Drawing.Point(516, 172);
-			this.ClearButton.Name = "ClearButton";
-			this.ClearButton.Size = new System.Drawing.Size(76, 23);
-			this.ClearButton.TabIndex = 18;
-			this.ClearButton.Text = "Add...";
-			this.ClearButton.Click += new System.EventHandler(this.NewJoinButton_Click);
+			this.NewJoinButton.Location = new System.Drawing.Point(516, 172);
+			this.NewJoinButton.Name = "NewJoinButton";
+			this.NewJoinButton.Size = new System.Drawing.Size(76, 23);
+			this.NewJoinButton.TabIndex = 18;
+			this.NewJoinButton.Text = "Add...";
+			this.NewJoinButton.Click += new System.EventHandler(this.NewJoinButton_Click);
 			// 
-			// EditButton
+			// EditJoinButton
 			// 
-			this.EditButton.Location = new System.Drawing.Point(516, 202);
-			this.EditButton.Name = "EditButton";
-			this.EditButton.Size = new System.Drawing.Size(76, 23);
-			this.EditButton.TabIndex = 19;
-			this.EditButton.Text = "Edit...";
-			this.EditButton.Click += new System.EventHandler(this.EditJoinButton_Click);
+			this.EditJoinButton.Location = new System.Drawing.Point(516, 202);
+			this.EditJoinButton.Name = "EditJoinButton";
+			this.EditJoinButton.Size = new System.Drawing.Size(76, 23);
+			this.EditJoinButton.TabIndex = 19;
+			this.EditJoinButton.Text = "Edit...";
+			this.EditJoinButton.Click += new System.EventHandler(this.EditJoinButton_Click);
 			// 
-			// DeleteButton
+			// DeleteJoinButton
 			// 
-			this.DeleteButton.Location = new System.Drawing.Point(516, 232);
-			this.DeleteButton.Name = "DeleteButton";
-			this.DeleteButton.Size = new System.Drawing.Size(76, 23);
-			this.DeleteButton.TabIndex = 20;
-			this.DeleteButton.Text = "Delete";
-			this.DeleteButton.Click += new System.EventHandler(this.DeleteJoinButton_Click);
+			this.DeleteJoinButton.Location = new System.Drawing.Point(516, 232);
+			this.DeleteJoinButton.Name = "DeleteJoinButton";
+			this.DeleteJoinButton.Size = new System.Drawing.Size(76, 23);
+			this.DeleteJoinButton.TabIndex = 20;
+			this.DeleteJoinButton.Text = "Delete";
+			this.DeleteJoinButton.Click += new System.EventHandler(this.DeleteJoinButton_Click);
 			// 
 			// label15
 			// 
@@ -291,14 +291,14 @@ namespace C1.Data.Express.Designers
 			this.MasterDetailCheckBox.Text = "Master-detail";
 			this.MasterDetailCheckBox.CheckedChanged += new System.EventHandler(this.MasterDetailCheckBox_CheckedChanged);
 			// 
-			// NestedCheckBox
+			// EnforceConstraintsCheckBox
 			// 
-			this.NestedCheckBox.Location = new System.Drawing.Point(344, 320);
-			this.NestedCheckBox.Name = "NestedCheckBox";
-			this.NestedCheckBox.Size = new System.Drawing.Size(140, 20);
-			this.NestedCheckBox.TabIndex = 26;
-			this.NestedCheckBox.Text = "Enforce constraints";
-			this.NestedCheckBox.CheckedChanged += new System.EventHandler(this.NestedCheckBox_CheckedChanged);
+			this.EnforceConstraintsCheckBox.Location = new System.Drawing.Point(344, 320);
+			this.EnforceConstraintsCheckBox.Name = "EnforceConstraintsCheckBox";
+			this.EnforceConstraintsCheckBox.Size = new System.Drawing.Size(140, 20);
+			this.EnforceConstraintsCheckBox.TabIndex = 26;
+			this.EnforceConstraintsCheckBox.Text = "Enforce constraints";
+			this.EnforceConstraintsCheckBox.CheckedChanged += new System.EventHandler(this.EnforceConstraintsCheckBox_CheckedChanged);
 			// 
 			// checkBoxGetRowsEvent
 			// 
@@ -336,21 +336,21 @@ namespace C1.Data.Express.Designers
 			// contextMenu1
 			// 
 			this.contextMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-				this.menuItemSwap,
-				this.menuItemSwap2});
+				this.menuItemMoveUp,
+				this.menuItemMoveDown});
 			this.contextMenu1.Popup += new System.EventHandler(this.contextMenu1_Popup);
 			// 
-			// menuItemSwap
+			// menuItemMoveUp
 			// 
-			this.menuItemSwap.Index = 0;
-			this.menuItemSwap.Text = "Move Up";
-			this.menuItemSwap.Click += new System.EventHandler(this.buttonUpdate_Click);
+			this.menuItemMoveUp.Index = 0;
+			this.menuItemMoveUp.Text = "Move Up";
+			this.menuItemMoveUp.Click += new System.EventHandler(this.buttonMoveUp_Click);
 			// 
-			// menuItemSwap2
+			// menuItemMoveDown
 			// 
-			this.menuItemSwap2.Index = 1;
-			this.menuItemSwap2.Text = "Move Down";
-			this.menuItemSwap2.Click += new System.EventHandler(this.buttonDelete_Click);
+			this.menuItemMoveDown.Index = 1;
+			this.menuItemMoveDown.Text = "Move Down";
+			this.menuItemMoveDown.Click += new System.EventHandler(this.buttonMoveDown_Click);
 			// 
 			// RelationDesignerForm
 			// 
@@ -363,8 +363,8 @@ namespace C1.Data.Express.Designers
 				this.listView1,
 				this.NewButton,
 				this.RemoveButton,
-				this.buttonUpdate,
-				this.buttonDelete,
+				this.buttonMoveUp,
+				this.buttonMoveDown,
 				this.DisplayNameLabel,
 				this.textBoxDisplayName,
 				this.label13,
@@ -377,15 +377,15 @@ namespace C1.Data.Express.Designers
 				this.ChildMastercombo,
 				this.label1,
 				this.listBox1,
-				this.ClearButton,
-				this.EditButton,
-				this.DeleteButton,
+				this.NewJoinButton,
+				this.EditJoinButton,
+				this.DeleteJoinButton,
 				this.label15,
 				this.comboBoxUpdateRule,
 				this.label16,
 				this.comboBoxDeleteRule,
 				this.MasterDetailCheckBox,
-				this.NestedCheckBox,
+				this.EnforceConstraintsCheckBox,
 				this.checkBoxGetRowsEvent,
 				this.buttonOK,
 				this.buttonCancel});

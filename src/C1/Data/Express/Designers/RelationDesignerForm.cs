@@ -24,12 +24,12 @@ namespace C1.Data.Express.Designers
 		private ListView listView1;
 		private ListBox listBox1;
 		private CheckBox MasterDetailCheckBox;
-		private CheckBox NestedCheckBox;
+		private CheckBox EnforceConstraintsCheckBox;
 		private Button NewButton;
 		private Button RemoveButton;
-		private Button EditButton;
-		private Button DeleteButton;
-		private Button ClearButton;
+		private Button EditJoinButton;
+		private Button DeleteJoinButton;
+		private Button NewJoinButton;
 		private Label DisplayNameLabel;
 		private Label label1;
 		private System.Windows.Forms.ToolTip toolTip1;
@@ -41,11 +41,11 @@ namespace C1.Data.Express.Designers
 		private Label labelMasterTable;
 		private Label labelDetailTable;
 		private Label labelRelationsName;
-		private Button buttonUpdate;
-		private Button buttonDelete;
+		private Button buttonMoveUp;
+		private Button buttonMoveDown;
 		private ContextMenu contextMenu1;
-		private MenuItem menuItemSwap2;
-		private MenuItem menuItemSwap;
+		private MenuItem menuItemMoveDown;
+		private MenuItem menuItemMoveUp;
 		private CheckBox checkBoxGetRowsEvent;
 		private IContainer components;
 
@@ -131,7 +131,7 @@ namespace C1.Data.Express.Designers
 			// indexes; lookups go by table name.
 			for (i = 0; i < m_connection.ExpressTables.Count; i++)
 			{
-				C1ExpressTable expressTable = (C1ExpressTable)m_connection.ExpressTables[i];
+				C1ExpressTable expressTable = m_connection.ExpressTables[i];
 
 				if (expressTable != null)
 				{
@@ -184,7 +184,7 @@ namespace C1.Data.Express.Designers
 			ChildMastercombo.Enabled = enabled;
 			MasterDetailCheckBox.Enabled = enabled;
 			checkBoxGetRowsEvent.Enabled = enabled;
-			NestedCheckBox.Enabled = enabled;
+			EnforceConstraintsCheckBox.Enabled = enabled;
 			comboBoxUpdateRule.Enabled = enabled;
 			comboBoxDeleteRule.Enabled = enabled;
 			textBoxDisplayName.Enabled = enabled;
@@ -192,9 +192,9 @@ namespace C1.Data.Express.Designers
 
 			if (m_relation == null)
 			{
-				ClearButton.Enabled = false;
-				DeleteButton.Enabled = false;
-				EditButton.Enabled = false;
+				NewJoinButton.Enabled = false;
+				DeleteJoinButton.Enabled = false;
+				EditJoinButton.Enabled = false;
 
 				textBoxDisplayName.Text = "";
 				Parentcombo.SelectedIndex = -1;
@@ -204,17 +204,17 @@ namespace C1.Data.Express.Designers
 				listBox1.Items.Clear();
 				MasterDetailCheckBox.Checked = false;
 				checkBoxGetRowsEvent.Checked = false;
-				NestedCheckBox.Checked = false;
-				buttonDelete.Enabled = false;
-				buttonUpdate.Enabled = false;
+				EnforceConstraintsCheckBox.Checked = false;
+				buttonMoveDown.Enabled = false;
+				buttonMoveUp.Enabled = false;
 				return;
 			}
 			else
 			{
 				// Move up needs a selection that is not first and move down one that is not last;
 				// with one item both buttons stay disabled.
-				buttonUpdate.Enabled = listView1.SelectedItems.Count > 0 ? listView1.SelectedItems[0].Index > 0 : false;
-				buttonDelete.Enabled = listView1.SelectedItems.Count > 0 ? listView1.SelectedItems[0].Index < listView1.Items.Count-1 : false;
+				buttonMoveUp.Enabled = listView1.SelectedItems.Count > 0 ? listView1.SelectedItems[0].Index > 0 : false;
+				buttonMoveDown.Enabled = listView1.SelectedItems.Count > 0 ? listView1.SelectedItems[0].Index < listView1.Items.Count-1 : false;
 
 				// The name is refreshed before it is copied into the text box and list item at the
 				// end of this method.
@@ -252,15 +252,15 @@ namespace C1.Data.Express.Designers
 					listBox1.Items.Add(C1ExpressDesignTimeHelper.ParentTableName(m_relation) + "." + m_relation.Joins[i].ParentFieldName + " = " + C1ExpressDesignTimeHelper.ChildTableName(m_relation) + "." + m_relation.Joins[i].ChildFieldName);
 				// Joins can be added only when both tables are chosen and, for a composite side,
 				// its table view too.
-				ClearButton.Enabled = (Parentcombo.SelectedIndex != -1 && (!(ParentMastercombo.Enabled) || ParentMastercombo.SelectedIndex > -1) && Childcombo.SelectedIndex != -1 && (!(ChildMastercombo.Enabled) || ChildMastercombo.SelectedIndex > -1));
+				NewJoinButton.Enabled = (Parentcombo.SelectedIndex != -1 && (!(ParentMastercombo.Enabled) || ParentMastercombo.SelectedIndex > -1) && Childcombo.SelectedIndex != -1 && (!(ChildMastercombo.Enabled) || ChildMastercombo.SelectedIndex > -1));
 				if (listBox1.Items.Count > 0)
 					listBox1.SelectedIndex = 0;
-				EditButton.Enabled = listBox1.SelectedIndex > -1;
-				DeleteButton.Enabled = listBox1.SelectedIndex > -1;
+				EditJoinButton.Enabled = listBox1.SelectedIndex > -1;
+				DeleteJoinButton.Enabled = listBox1.SelectedIndex > -1;
 
 				MasterDetailCheckBox.Checked = m_relation.MasterDetail;
 				checkBoxGetRowsEvent.Checked = m_relation.GetRowsEvent;
-				NestedCheckBox.Checked = m_relation.EnforceConstraints;
+				EnforceConstraintsCheckBox.Checked = m_relation.EnforceConstraints;
 				// Each rule combo's item order has to match the numeric values of
 				// ReferentialIntegrityRuleEnum, because indexes and enum values are cast both
 				// ways.
@@ -424,9 +424,9 @@ namespace C1.Data.Express.Designers
 			m_relation = new C1ExpressRelation(m_connection);
 			// Selecting the new item makes it current and refreshes the controls through
 			// ListView_SelectedIndexChanged.
-			ListViewItem rootNode = listView1.Items.Add(m_relation.ToString());
-			rootNode.Tag = m_relation;
-			rootNode.Selected = true;
+			ListViewItem item = listView1.Items.Add(m_relation.ToString());
+			item.Tag = m_relation;
+			item.Selected = true;
 		}
 
 		private void Parentcombo_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -533,12 +533,12 @@ namespace C1.Data.Express.Designers
 			}
 		}
 
-		private void NestedCheckBox_CheckedChanged(object sender, System.EventArgs e)
+		private void EnforceConstraintsCheckBox_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if (_initializing || m_relation == null)
 				return;
 
-			m_relation.EnforceConstraints = NestedCheckBox.Checked;
+			m_relation.EnforceConstraints = EnforceConstraintsCheckBox.Checked;
 
 			UpdateDisplay();
 		}
@@ -635,7 +635,7 @@ namespace C1.Data.Express.Designers
 				listView1.SelectedItems[0].Text = textBoxDisplayName.Text;
 		}
 
-		private void buttonUpdate_Click(object sender, System.EventArgs e)
+		private void buttonMoveUp_Click(object sender, System.EventArgs e)
 		{
 			if (listView1.SelectedItems.Count == 0 || listView1.SelectedIndices[0] == 0)
 				return;
@@ -652,7 +652,7 @@ namespace C1.Data.Express.Designers
 			item.Selected = true;
 		}
 
-		private void buttonDelete_Click(object sender, System.EventArgs e)
+		private void buttonMoveDown_Click(object sender, System.EventArgs e)
 		{
 			if (listView1.SelectedItems.Count == 0 || listView1.SelectedIndices[0] == listView1.Items.Count - 1)
 				return;
@@ -671,7 +671,7 @@ namespace C1.Data.Express.Designers
 
 		private void contextMenu1_Popup(object sender, System.EventArgs e)
 		{
-			menuItemSwap.Enabled = RemoveButton.Enabled;
+			menuItemMoveUp.Enabled = RemoveButton.Enabled;
 		}
 	}
 }
