@@ -141,10 +141,10 @@ namespace C1.Data.Design {
 	/// <summary>Design time support for <see cref="C1SchemaDef"/></summary>
 	public class SchemaDefDesigner : SchemaComponentDesigner {
 		#region fields
-		private DesignerVerb m_startsqlserveriiswebserviceVerb;
+		private DesignerVerb m_schemaDesignerVerb;
 		private DesignerVerb m_synchronizeVerb;
-		private Timer m_ClrTimer;
-		private DesignerSharedMemory m_httpProcess;
+		private Timer m_pollTimer;
+		private DesignerSharedMemory m_designerSession;
 		#endregion
 
 		#region componentdesigner interface
@@ -173,7 +173,7 @@ namespace C1.Data.Design {
 			}
 			programFiles += @"\";
 
-			GoWebServiceInIIS(programFiles);
+			StartSchemaDesigner(programFiles);
 		}
 
 		internal void RegenerateComponents(Object sender, EventArgs e){
@@ -251,7 +251,7 @@ namespace C1.Data.Design {
 			// enumerated. The loop ends only after a full pass removes nothing.
 			while (change) {
 				change = false;
-				foreach (IComponent comp in ((Component)SchemaComponent).Container.Components) {
+				foreach (IComponent comp in SchemaComponent.Container.Components) {
 					BaseLogic logic = comp as BaseLogic; 
 					if (logic != null) {
 						// A logic component is removed if it has no schema, or if it belongs to
@@ -270,18 +270,18 @@ namespace C1.Data.Design {
 		}
 		#endregion
 		#region helpers
-		private void GoWebServiceInIIS(String strProgFiles) {
+		private void StartSchemaDesigner(String strProgFiles) {
 			Cursor.Current = Cursors.WaitCursor;
 			
 			// Only one designer session per schema definition is allowed. An existing
 			// shared-memory session means one is already running.
-			if (m_httpProcess != null) {
+			if (m_designerSession != null) {
 				throw new Exception(DesignerStrings.SchemaDesignerRunningMessage);
 			}
 			
-			m_httpProcess = new DesignerSharedMemory();
+			m_designerSession = new DesignerSharedMemory();
 			try {				
-				if (! m_httpProcess.OpenSession(Component.Site.Name, SchemaDefinition.SchemaXml)) {
+				if (! m_designerSession.OpenSession(Component.Site.Name, SchemaDefinition.SchemaXml)) {
 					throw new Exception(DesignerStrings.SchemaDesignerRunningMessage);
 				}
 				// The state starts at Idle so that the timer only reacts to states written by the
@@ -309,18 +309,18 @@ namespace C1.Data.Design {
 				}
 				System.Diagnostics.Process.Start(strProgFiles + DesignerStrings.DesignerExecutableName, "remoting");
 			} catch (Exception ex) {
-				m_httpProcess.ReleaseSession();
-				m_httpProcess = null;
+				m_designerSession.ReleaseSession();
+				m_designerSession = null;
 				throw new Exception(DesignerStrings.SchemaDesignerStartError + ex.Message);
 			} 
 			Cursor.Current = Cursors.Default;
 
 			// Polls the shared state every 200 ms on the UI thread until the designer closes or
 			// goes missing.
-			m_ClrTimer = new Timer();
-			m_ClrTimer.Interval = 200;
-			m_ClrTimer.Tick += new EventHandler(DoClrTimerTick); 
-			m_ClrTimer.Enabled = true;
+			m_pollTimer = new Timer();
+			m_pollTimer.Interval = 200;
+			m_pollTimer.Tick += new EventHandler(OnPollTimerTick); 
+			m_pollTimer.Enabled = true;
 		}
 
 		/// <summary>
@@ -328,9 +328,9 @@ namespace C1.Data.Design {
 		/// cannot cause reentrant ticks. It is re-enabled at the end only if the session is still
 		/// alive.
 		/// </summary>
-		private void DoClrTimerTick(Object sender, EventArgs e) {
-			m_ClrTimer.Enabled = false;	
-			if (m_httpProcess != null) {
+		private void OnPollTimerTick(Object sender, EventArgs e) {
+			m_pollTimer.Enabled = false;	
+			if (m_designerSession != null) {
 				DesignerSharedMemory.DesignerState status = DesignerSharedMemory.LoadState();
 				// Active and Closed both mean the external designer has saved schema text. The
 				// text is imported and the state is reset to Idle so the same save is not imported
@@ -338,11 +338,11 @@ namespace C1.Data.Design {
 				switch (status) { 
 					case DesignerSharedMemory.DesignerState.Active:
 					case DesignerSharedMemory.DesignerState.Closed:
-						String extraString = DesignerSharedMemory.ReadSchemaText();
-						if (extraString == null || extraString.Length == 0) {
+						String schemaText = DesignerSharedMemory.ReadSchemaText();
+						if (schemaText == null || schemaText.Length == 0) {
 							MessageBox.Show(DesignerStrings.SchemaNotSavedError, DesignerStrings.DataObjectsCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
 						} else {
-							OpenWebServiceDocument(extraString);
+							ImportSchemaXml(schemaText);
 						}
 						DesignerSharedMemory.SaveState(DesignerSharedMemory.DesignerState.Idle);
 						break;	
@@ -353,32 +353,32 @@ namespace C1.Data.Design {
 				switch (status) { 
 					case DesignerSharedMemory.DesignerState.Missing:
 					case DesignerSharedMemory.DesignerState.Closed:
-						m_ClrTimer.Tick  -= new EventHandler(DoClrTimerTick); 
-						m_ClrTimer = null;							
-						m_httpProcess.ReleaseSession();
-						m_httpProcess = null;						 
+						m_pollTimer.Tick  -= new EventHandler(OnPollTimerTick); 
+						m_pollTimer = null;							
+						m_designerSession.ReleaseSession();
+						m_designerSession = null;						 
 						break;
 				}
 			}
-			if (m_ClrTimer != null) {
-				 m_ClrTimer.Enabled = true;
+			if (m_pollTimer != null) {
+				 m_pollTimer.Enabled = true;
 			}
 		}
 		
-		private void OpenWebServiceDocument(String urlString) {
-			if (urlString == null) urlString = string.Empty;
+		private void ImportSchemaXml(String schemaXml) {
+			if (schemaXml == null) schemaXml = string.Empty;
 			Cursor.Current = Cursors.WaitCursor;
 			try {									
 				// The change notifications around the XML assignment let the host record the
 				// schema change for undo and serialization.
 				DesignTimeHelper.IncLastSchemaChangeTimestamp();
-				IComponentChangeService dreg = Component.Site.GetService(typeof(IComponentChangeService)) as IComponentChangeService;
-				dreg.OnComponentChanging(Component, null);	
+				IComponentChangeService changeService = Component.Site.GetService(typeof(IComponentChangeService)) as IComponentChangeService;
+				changeService.OnComponentChanging(Component, null);	
 
-				SchemaDefinition.SchemaXml = urlString;
+				SchemaDefinition.SchemaXml = schemaXml;
 				DesignTimeHelper.RefreshSchema(SchemaDefinition);
 
-				dreg.OnComponentChanged(Component, null, null, null);	
+				changeService.OnComponentChanged(Component, null, null, null);	
 
 				// Each table logic whose sited adapter has a select command gets that command's
 				// text and type overwritten from the imported schema, keeping adapters in line
@@ -398,7 +398,7 @@ namespace C1.Data.Design {
 				}
 				DesignTimeHelper.UpdateAdapterTableMappings(SchemaDefinition);
                 ITypeResolutionService tr = Component.Site.GetService(typeof(ITypeResolutionService)) as ITypeResolutionService;
-				IDesignerHost dh = Component.Site.GetService(typeof(IDesignerHost)) as IDesignerHost; ;
+				IDesignerHost dh = Component.Site.GetService(typeof(IDesignerHost)) as IDesignerHost;
 				string rootNs = dh.RootComponentClassName;
 				// The namespace is built by dropping the last segment of the root class name. For
 				// example, "App.Forms.Form1" gives "App.Forms" plus the data-objects suffix.
@@ -445,10 +445,10 @@ namespace C1.Data.Design {
 		public override DesignerVerbCollection Verbs {
 			get {
 				DesignerVerbCollection verbs = base.Verbs;				
-				if (m_startsqlserveriiswebserviceVerb == null) m_startsqlserveriiswebserviceVerb = new DesignerVerb(DesignerStrings.SchemaDesignerTitle, new EventHandler(LaunchRemotingHost));
+				if (m_schemaDesignerVerb == null) m_schemaDesignerVerb = new DesignerVerb(DesignerStrings.SchemaDesignerTitle, new EventHandler(LaunchRemotingHost));
 				if (ConfigureVerb == null) ConfigureVerb = new DesignerVerb(DesignerStrings.BusinessLogicEventsTitle, new EventHandler(ShowBusinessLogicForm));
 				if (m_synchronizeVerb == null) m_synchronizeVerb = new DesignerVerb(DesignerStrings.CreateBusinessLogicComponents, new EventHandler(RegenerateComponents));
-				if (verbs.IndexOf(m_startsqlserveriiswebserviceVerb) == -1) verbs.Add(m_startsqlserveriiswebserviceVerb);				
+				if (verbs.IndexOf(m_schemaDesignerVerb) == -1) verbs.Add(m_schemaDesignerVerb);				
 				if (verbs.IndexOf(ConfigureVerb) == -1) verbs.Add(ConfigureVerb);				
 				if (verbs.IndexOf(m_synchronizeVerb) == -1) verbs.Add(m_synchronizeVerb);				
 				return verbs;				
@@ -460,10 +460,10 @@ namespace C1.Data.Design {
 		/// </summary>
 		protected override void Dispose(bool disposing) {
 			if (disposing) {
-				if (m_httpProcess != null) m_httpProcess.ReleaseSession();
-				m_httpProcess = null;
-				if (m_ClrTimer != null) m_ClrTimer.Dispose();
-				m_ClrTimer = null;
+				if (m_designerSession != null) m_designerSession.ReleaseSession();
+				m_designerSession = null;
+				if (m_pollTimer != null) m_pollTimer.Dispose();
+				m_pollTimer = null;
 			}
 			base.Dispose(disposing);
 		}
@@ -472,7 +472,7 @@ namespace C1.Data.Design {
 			base.OnSetComponentDefaults();
 			C1SchemaDef schemaDef = SchemaDefinition;
 			if (schemaDef == null) return;
-			schemaDef.DataObjectsAssemblyFlags = (DataObjectsAssemblyFlags)3;
+			schemaDef.DataObjectsAssemblyFlags = DataObjectsAssemblyFlags.CreateAssembly | DataObjectsAssemblyFlags.AddReference;
 		}
 		#endregion			
 		#region protected properties
@@ -484,7 +484,7 @@ namespace C1.Data.Design {
 		/// designers use it to lock select-command edits.
 		/// </summary>
 		internal bool IsRemotingRunning { 
-			get { return m_httpProcess != null; }			
+			get { return m_designerSession != null; }			
 		}
 		#endregion			
 	}
