@@ -10,17 +10,17 @@ namespace C1.Data.Express.Designers
 {
 	public class C1ExpressTableComponentDesigner : BaseFormAwareDesigner
 	{
-        DataAdapterConfigurator vDbPanel;
+        DataAdapterConfigurator adapterConfigurator;
 
         public C1ExpressTableComponentDesigner()
 			:base()
 		{
 		}
 
-		private DesignerVerb verbDbGen;
-		private DesignerVerb verbDbEdit;
-		private DesignerVerb verbDbRefreshCmd;
-		private DesignerVerb verbDbRefreshDialogCmd;
+		private DesignerVerb verbEditFields;
+		private DesignerVerb verbCompositeTableEditor;
+		private DesignerVerb verbRetrieveFields;
+		private DesignerVerb verbCreateDataAdapter;
 
 		/// <summary>
 		/// Overridden for use by the root (i.e. default) designer.
@@ -33,31 +33,31 @@ namespace C1.Data.Express.Designers
 
 				// Each verb is created once and added only when missing, so reading Verbs
 				// repeatedly keeps a single copy of each.
-				if (verbDbEdit == null)
-					verbDbEdit = new DesignerVerb(C1.Data.Design.DesignerStrings.CompositeTableEditorMenu, new System.EventHandler(OnRenameClicked));
+				if (verbCompositeTableEditor == null)
+					verbCompositeTableEditor = new DesignerVerb(C1.Data.Design.DesignerStrings.CompositeTableEditorMenu, new System.EventHandler(OnCompositeTableEditorClicked));
 
-				if (verbs.IndexOf(verbDbEdit) == -1)
-					verbs.Add(verbDbEdit);
+				if (verbs.IndexOf(verbCompositeTableEditor) == -1)
+					verbs.Add(verbCompositeTableEditor);
 
-				if (verbDbGen == null)
-					verbDbGen = new DesignerVerb(C1.Data.Design.DesignerStrings.EditFieldsMenu, new System.EventHandler(this.OnEditFieldsClicked));
+				if (verbEditFields == null)
+					verbEditFields = new DesignerVerb(C1.Data.Design.DesignerStrings.EditFieldsMenu, new System.EventHandler(this.OnEditFieldsClicked));
 
-				if (verbs.IndexOf(verbDbGen) == -1)
-					verbs.Add(verbDbGen);
-
-
-				if (verbDbRefreshCmd == null)
-					verbDbRefreshCmd = new DesignerVerb(C1.Data.Design.DesignerStrings.RetrieveFieldsButton, new System.EventHandler(this.OnRefreshClicked));
-
-				if (verbs.IndexOf(verbDbRefreshCmd) == -1)
-					verbs.Add(verbDbRefreshCmd);
+				if (verbs.IndexOf(verbEditFields) == -1)
+					verbs.Add(verbEditFields);
 
 
-				if (verbDbRefreshDialogCmd == null)
-					verbDbRefreshDialogCmd = new DesignerVerb(C1.Data.Design.DesignerStrings.CreateDataAdapter, new System.EventHandler(this.OnRefreshCommandWithOptionsVerb));
+				if (verbRetrieveFields == null)
+					verbRetrieveFields = new DesignerVerb(C1.Data.Design.DesignerStrings.RetrieveFieldsButton, new System.EventHandler(this.OnRefreshClicked));
 
-				if (verbs.IndexOf(verbDbRefreshDialogCmd) == -1)
-					verbs.Add(verbDbRefreshDialogCmd);
+				if (verbs.IndexOf(verbRetrieveFields) == -1)
+					verbs.Add(verbRetrieveFields);
+
+
+				if (verbCreateDataAdapter == null)
+					verbCreateDataAdapter = new DesignerVerb(C1.Data.Design.DesignerStrings.CreateDataAdapter, new System.EventHandler(this.OnCreateDataAdapterClicked));
+
+				if (verbs.IndexOf(verbCreateDataAdapter) == -1)
+					verbs.Add(verbCreateDataAdapter);
 
 				return verbs;
 			}
@@ -67,20 +67,20 @@ namespace C1.Data.Express.Designers
         {
             base.Initialize(component);
             // The configurator is bound to this component and designer; Dispose detaches it.
-            this.vDbPanel = new DataAdapterConfigurator(component, this);
+            this.adapterConfigurator = new DataAdapterConfigurator(component, this);
         }
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && vDbPanel != null)
+            if (disposing && adapterConfigurator != null)
             {
-                vDbPanel.Detach();
-                vDbPanel = null;
+                adapterConfigurator.Detach();
+                adapterConfigurator = null;
             }
             base.Dispose(disposing);
         }
 
-        internal void OnRenameClicked(object sender, System.EventArgs e)
+        internal void OnCompositeTableEditorClicked(object sender, System.EventArgs e)
 		{
 			C1ExpressTable table = this.Component as C1ExpressTable;
 
@@ -111,9 +111,9 @@ namespace C1.Data.Express.Designers
 			// persisted.
 			this.RaiseComponentChanged(null, null, null);
 		}
-		void OnRefreshCommandWithOptionsVerb(object sender, System.EventArgs e)
+		void OnCreateDataAdapterClicked(object sender, System.EventArgs e)
 		{
-            this.vDbPanel.ConfigureDataAdapter();
+            this.adapterConfigurator.ConfigureDataAdapter();
 		}
 
 	}
