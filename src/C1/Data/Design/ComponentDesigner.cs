@@ -116,7 +116,7 @@ namespace C1.Data.Design {
 					conn.ConnectionString = tbl.Connection.ConnectionString;
 					da.SelectCommand.CommandType = commandType;
 					da.SelectCommand.CommandText = commandText;
-					da.SelectCommand.Connection = conn as IDbConnection;							
+					da.SelectCommand.Connection = conn;							
 				}
 			}
 

@@ -38,8 +38,8 @@ namespace C1.Data.Design
 
 			ArrayList names = new ArrayList();
 			// Names are sorted alphabetically, so list order does not follow schema order.
-			foreach(SchemaObjects.Table note in tl.Schema.Schema.Tables)
-				names.Add(note.Name);
+			foreach(SchemaObjects.Table table in tl.Schema.Schema.Tables)
+				names.Add(table.Name);
 			names.Sort();
 			box.Items.AddRange(names.ToArray());
 		}

@@ -40,10 +40,10 @@ namespace C1.Data.Design
             // serialize edited schema
             CodeThisReferenceExpression thisRef = new CodeThisReferenceExpression();
             // Produces this.<componentName>.SerializedSchemaXML as the assignment target.
-            CodePropertyReferenceExpression thisFormRef = new CodePropertyReferenceExpression(thisRef, c.Site.Name);
-            CodePropertyReferenceExpression editSchemaRef = new CodePropertyReferenceExpression(thisFormRef, "SerializedSchemaXML");
+            CodePropertyReferenceExpression componentRef = new CodePropertyReferenceExpression(thisRef, c.Site.Name);
+            CodePropertyReferenceExpression editSchemaRef = new CodePropertyReferenceExpression(componentRef, "SerializedSchemaXML");
 
-            CodeAssignStatement editSchemaMethod = new CodeAssignStatement(editSchemaRef, expr);
+            CodeAssignStatement editSchemaAssign = new CodeAssignStatement(editSchemaRef, expr);
 
             // replace an existing assignment of the serialized schema
             foreach (object stat in statements)
@@ -60,14 +60,14 @@ namespace C1.Data.Design
                 }
             }            
 
-            statements.Add(editSchemaMethod);
+            statements.Add(editSchemaAssign);
             return statements;
 		}
 
 		private CodeDomSerializer GetBaseClassSerializer(IDesignerSerializationManager manager)
 		{
 			return (CodeDomSerializer)manager.GetSerializer(typeof(Component),
-				typeof(CodeDomSerializer));;
+				typeof(CodeDomSerializer));
 		}
 
         private CodeExpression GetSchemaResourceExpression(IDesignerSerializationManager manager, IComponent component)
@@ -75,7 +75,7 @@ namespace C1.Data.Design
             // The generated code must have a local named "resources" in scope, as form designer
             // code uses for its resource manager.
             CodeVariableReferenceExpression resourceManager = new CodeVariableReferenceExpression("resources");
-            CodePrimitiveExpression formNameExpr = new CodePrimitiveExpression(component.Site.Name);
+            CodePrimitiveExpression componentNameExpr = new CodePrimitiveExpression(component.Site.Name);
 
             CodeThisReferenceExpression rootExpr = new CodeThisReferenceExpression();
             CodeExpression objectExpression = base.SerializeToReferenceExpression(manager, component);
@@ -86,7 +86,7 @@ namespace C1.Data.Design
             // in that order.
             CodeMethodInvokeExpression gsExpr = new CodeMethodInvokeExpression(getSchemaMethod);
             gsExpr.Parameters.Add(resourceManager);
-            gsExpr.Parameters.Add(formNameExpr);
+            gsExpr.Parameters.Add(componentNameExpr);
             gsExpr.Parameters.Add(rootExpr);
 
             return gsExpr;
