@@ -1,4 +1,4 @@
-// Jobs 1-8: schema definitions, business logic components and data adapters, started as the host starts them.
+// Schema definitions, business logic components and data adapters, started as the host starts them.
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
