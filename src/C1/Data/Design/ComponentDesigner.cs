@@ -86,13 +86,13 @@ namespace C1.Data.Design {
 						PropertyDescriptor timeVisibleProp = commandProps.Find("CommandDesignTimeVisible", true);
 						if (timeVisibleProp != null) timeVisibleProp.SetValue(da.SelectCommand, false);							
 
-						NameGenerator nt = new NameGenerator();
-						nt.NameConflict += new NameConflictHandler(OnNameGenerator_NameConflict);
+						NameGenerator ng = new NameGenerator();
+						ng.NameConflict += new NameConflictHandler(OnNameGenerator_NameConflict);
 						string name = tbl.Connection.NewSelectCommandName;
 						ArrayList tryNames = new ArrayList();
 						tryNames.Add(name);
-						name = nt.MakeUniqueName(name, true, tryNames, m_component);
-						nt.NameConflict -= new NameConflictHandler(OnNameGenerator_NameConflict);
+						name = ng.MakeUniqueName(name, true, tryNames, m_component);
+						ng.NameConflict -= new NameConflictHandler(OnNameGenerator_NameConflict);
 						try {
 							((IComponent)da.SelectCommand).Site.Name = name;						
 						} catch {}

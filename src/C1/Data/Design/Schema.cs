@@ -117,8 +117,8 @@ namespace C1.Data.Design {
 		public override DesignerVerbCollection Verbs {
 			get {
 				DesignerVerbCollection verbs = base.Verbs;								
-				if (ConfigureVerb == null) ConfigureVerb = new DesignerVerb(DesignerStrings.BusinessLogicEventsTitle, new EventHandler(ShowBusinessLogicForm));				
-				if (verbs.IndexOf(ConfigureVerb) == -1) verbs.Add(ConfigureVerb);				
+				if (BusinessLogicVerb == null) BusinessLogicVerb = new DesignerVerb(DesignerStrings.BusinessLogicEventsTitle, new EventHandler(ShowBusinessLogicForm));				
+				if (verbs.IndexOf(BusinessLogicVerb) == -1) verbs.Add(BusinessLogicVerb);				
 				return verbs;
 			}
 		}
@@ -128,7 +128,7 @@ namespace C1.Data.Design {
 			get { return m_businessLogicDlg; }
 			set { m_businessLogicDlg = value; }
 		}				
-		internal DesignerVerb ConfigureVerb {
+		internal DesignerVerb BusinessLogicVerb {
 			get { return m_businessLogicVerb; }
 			set { m_businessLogicVerb = value; }
 		}			
@@ -446,10 +446,10 @@ namespace C1.Data.Design {
 			get {
 				DesignerVerbCollection verbs = base.Verbs;				
 				if (m_schemaDesignerVerb == null) m_schemaDesignerVerb = new DesignerVerb(DesignerStrings.SchemaDesignerTitle, new EventHandler(LaunchRemotingHost));
-				if (ConfigureVerb == null) ConfigureVerb = new DesignerVerb(DesignerStrings.BusinessLogicEventsTitle, new EventHandler(ShowBusinessLogicForm));
+				if (BusinessLogicVerb == null) BusinessLogicVerb = new DesignerVerb(DesignerStrings.BusinessLogicEventsTitle, new EventHandler(ShowBusinessLogicForm));
 				if (m_synchronizeVerb == null) m_synchronizeVerb = new DesignerVerb(DesignerStrings.CreateBusinessLogicComponents, new EventHandler(RegenerateComponents));
 				if (verbs.IndexOf(m_schemaDesignerVerb) == -1) verbs.Add(m_schemaDesignerVerb);				
-				if (verbs.IndexOf(ConfigureVerb) == -1) verbs.Add(ConfigureVerb);				
+				if (verbs.IndexOf(BusinessLogicVerb) == -1) verbs.Add(BusinessLogicVerb);				
 				if (verbs.IndexOf(m_synchronizeVerb) == -1) verbs.Add(m_synchronizeVerb);				
 				return verbs;				
 			}

@@ -7,12 +7,12 @@ namespace C1.Data.Express.Designers
 {
 	/// <summary>
 	/// Base of the drop-down list editors: the derived editor fills a DropDownListCtrl and shows
-	/// it; a picked item goes through OnSelectItem into autoComplete, the value returned.
+	/// it; a picked item goes through OnSelectItem into editedValue, the value returned.
 	/// </summary>
 	public class C1ExpressDropDownEditor : UITypeEditor
 	{
 		protected internal object m_vsOldValue;
-		internal object autoComplete;
+		internal object editedValue;
 		private IWindowsFormsEditorService m_edSvc;
 		private DropDownListCtrl m_listCtrl;
 
@@ -61,7 +61,7 @@ namespace C1.Data.Express.Designers
 		protected internal object SelectEditCollection(object value, string selectedName)
 		{
 			m_vsOldValue = value;
-			autoComplete = value;
+			editedValue = value;
 			foreach (ListPair pair in m_listCtrl.ItemsListBox.Items)
 			{
 				if (pair.ToString() == selectedName || (pair.Value != null && pair.Value.Equals(value)))
@@ -71,7 +71,7 @@ namespace C1.Data.Express.Designers
 				}
 			}
 			m_edSvc.DropDownControl(m_listCtrl);
-			return autoComplete;
+			return editedValue;
 		}
 
 		protected internal virtual void OnSelectItem(object selection, ref object value)

@@ -5,7 +5,7 @@ using System.ComponentModel.Design;
 namespace C1.Data.Express.Designers
 {
 	///<summary>
-	///TreeView item wrapper
+	///List item wrapper
 	///</summary>
 	public class ListPair
 	{

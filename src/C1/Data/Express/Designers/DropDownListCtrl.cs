@@ -76,7 +76,7 @@ namespace C1.Data.Express.Designers {
 		/// </summary>
 		private void listItems_Click(object sender, System.EventArgs e) {
 			if(ItemsListBox.SelectedItems.Count == 1)
-				_Owner.OnSelectItem(((ListPair)ItemsListBox.SelectedItems[0]).Value, ref _Owner.autoComplete);
+				_Owner.OnSelectItem(((ListPair)ItemsListBox.SelectedItems[0]).Value, ref _Owner.editedValue);
 			CloseDropDown();
 		}
 		
@@ -86,7 +86,7 @@ namespace C1.Data.Express.Designers {
 		/// </summary>
 		private void listItems_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) {
 			if(e.KeyCode == Keys.Enter && ItemsListBox.SelectedItems.Count == 1)
-				_Owner.OnSelectItem(((ListPair)ItemsListBox.SelectedItems[0]).Value, ref _Owner.autoComplete);
+				_Owner.OnSelectItem(((ListPair)ItemsListBox.SelectedItems[0]).Value, ref _Owner.editedValue);
 			if(e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape)
 				CloseDropDown();
 		}

@@ -418,18 +418,18 @@ namespace C1.Data.Express.Designers
 
 			TableView rt = (TableView)this.tableTreeView.SelectedNode.Tag;
 			TableView pt = null;
-			DbTable rv = (DbTable)rt.Table;
-			if (rv == null || parentNode == null || ((TableView)parentNode.Tag).Table == null)
+			DbTable selectedTable = (DbTable)rt.Table;
+			if (selectedTable == null || parentNode == null || ((TableView)parentNode.Tag).Table == null)
 			{
 				MessageBox.Show( DesignerStrings.CouldNotAddJoinError );
 				return;
 			}
-			for(int i = 0; i < rv.Fields.Count; i++)
-				form.comboBoxChild.Items.Add(rv.Fields[i].Name);
+			for(int i = 0; i < selectedTable.Fields.Count; i++)
+				form.comboBoxChild.Items.Add(selectedTable.Fields[i].Name);
 			pt = (TableView)parentNode.Tag;
-			DbTable alttable = (DbTable)pt.Table;
-			for(int i = 0; i < alttable.Fields.Count; i++)
-				form.comboBoxParent.Items.Add(alttable.Fields[i].Name);
+			DbTable parentTable = (DbTable)pt.Table;
+			for(int i = 0; i < parentTable.Fields.Count; i++)
+				form.comboBoxParent.Items.Add(parentTable.Fields[i].Name);
 		
 			if (form.ShowDialog() == DialogResult.OK)
 			{
