@@ -14,8 +14,8 @@ namespace C1.Data.Design
 	{
 		[DllImport("Kernel32.dll", EntryPoint="CreateFileMappingW")]
 		private static extern IntPtr CreateFileMapping(IntPtr hFile,
-			uint lpFileMappingAttributes, uint flProtect, uint dwMaximumSizeLow,
-			uint dwMaximumSizeHigh, IntPtr lpName);
+			uint lpFileMappingAttributes, uint flProtect, uint dwMaximumSizeHigh,
+			uint dwMaximumSizeLow, IntPtr lpName);
 
 		[DllImport("Kernel32.dll", EntryPoint="OpenFileMappingW")]
 		private static extern IntPtr OpenFileMapping(uint dwDesiredAccess,
